@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ChangeLeftHandSprite : MonoBehaviour
+{
+    public static ChangeLeftHandSprite Instance;
+
+    public Image image;
+
+    public Sprite defaultImage;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    public void ChangeActionSprite(Sprite newWeaponImage)
+    {
+        image.sprite = newWeaponImage;
+    }
+
+    public void DefaultActionSprite()
+    {
+        image.sprite = defaultImage;
+    }
+}
