@@ -2,7 +2,6 @@
  * Applies a potion on click: Red spends Mana and heals by Health, Blue deals Health as damage and
  * restores Mana, so the same two fields feed opposite operations depending on Type.
  */
-using Content;
 using UnityEngine;
 
 public class Consumable : Clickable 

@@ -112,7 +112,7 @@ public class DoorGems : MonoBehaviour, ISaveable
                 {
                     // Each socket asks for its own inventory item number, and this code only uses
                     // the returned bool.
-                    keySuccess = InventoryManager.Instance.CheckItem(148);
+                    keySuccess = InventoryManager.Instance.CheckItem(148, true);
                     if (keySuccess)
                     {
                         HeroText.Instance.hero("It fits perfectly",.5f);
@@ -134,7 +134,7 @@ public class DoorGems : MonoBehaviour, ISaveable
                 // socket colliders can try several sockets in one click.
                 if (Gem2Collider.Raycast(ray, out hit, DistanceToGem) && hit.transform.tag != "UI" && !Gem2)
                 {
-                    keySuccess = InventoryManager.Instance.CheckItem(149);
+                    keySuccess = InventoryManager.Instance.CheckItem(149, true);
                     if (keySuccess)
                     {
                         HeroText.Instance.hero("It fits perfectly",.5f);
@@ -152,7 +152,7 @@ public class DoorGems : MonoBehaviour, ISaveable
 
                 if (Gem3Collider.Raycast(ray, out hit, DistanceToGem) && hit.transform.tag != "UI" && !Gem3)
                 {
-                    keySuccess = InventoryManager.Instance.CheckItem(150);
+                    keySuccess = InventoryManager.Instance.CheckItem(150, true);
                     if (keySuccess)
                     {
                         HeroText.Instance.hero("It fits perfectly",.5f);

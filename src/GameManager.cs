@@ -34,6 +34,17 @@ public class GameManager : MonoBehaviour
     public float coolDownTimerMagicSlot;
     public float coolDownTimerSpellSlot;
 
+    public KeyBinding[] keyBindings = {
+        new KeyBinding { keyAction = KeyAction.forward, keyCode = KeyCode.UpArrow },
+        new KeyBinding { keyAction = KeyAction.back, keyCode = KeyCode.DownArrow },
+        new KeyBinding { keyAction = KeyAction.left, keyCode = KeyCode.A },
+        new KeyBinding { keyAction = KeyAction.right, keyCode = KeyCode.D },
+        new KeyBinding { keyAction = KeyAction.turnLeft, keyCode = KeyCode.LeftArrow },
+        new KeyBinding { keyAction = KeyAction.turnRight, keyCode = KeyCode.RightArrow },
+        new KeyBinding { keyAction = KeyAction.map, keyCode = KeyCode.M },
+        new KeyBinding { keyAction = KeyAction.inventory, keyCode = KeyCode.I }
+    };
+
     
 
     void Awake() {
@@ -43,6 +54,10 @@ public class GameManager : MonoBehaviour
         }
         Instance = this;
         DontDestroyOnLoad(gameObject);
+
+        foreach(KeyBinding keyBinding in keyBindings) {
+            KeyBindingManager.UpdateDictionary(keyBinding);
+        }
     }
 
     void OnEnable() {

@@ -7,7 +7,18 @@ using UnityEngine.UI;
 
 public class InventoryManager : MonoBehaviour, ISaveable
 {
-    public static InventoryManager Instance;    
+    public static InventoryManager Instance;
+
+    public static class ItemEquipType
+    {
+        public const int Weapon = 1;
+        public const int Armor = 2;
+        public const int Magic = 3;
+        public const int Kapoor = 7;
+        public const int Burrta = 8;
+        public const int Boot = 9;
+    }
+
     public InventorySlot[] inventorySlots;
     public Canvas interfaceCanvas;
     public Transform draggables;
@@ -847,7 +858,7 @@ public class InventoryManager : MonoBehaviour, ISaveable
                             break;
 
                         case 15: //small health potion
-                        case 16:
+                        case 17: //large health potion
                             if (HealthSystem.Instance.hitPoint < HealthSystem.Instance.maxHitPoint)
                             {
                                 
@@ -877,7 +888,7 @@ public class InventoryManager : MonoBehaviour, ISaveable
                 case 5: //Mana Potion
                     switch (item.itemID)
                     {
-                        case 17:
+                        case 16: //small mana potion
                         case 18: //large mana
                             if (HealthSystem.Instance.manaPoint < HealthSystem.Instance.maxManaPoint)
                             {

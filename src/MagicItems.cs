@@ -5,7 +5,6 @@
  * and sprite instead of destroying it, so the object remains to save the collected flag, and
  * LoadState hides it again after a load.
  */
-using Content;
 using UnityEngine;
 using SaveLoadSystem;
 

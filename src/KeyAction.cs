@@ -1,0 +1,11 @@
+public enum KeyAction
+{
+    map,
+    inventory,
+    forward,
+    back,
+    left,
+    right,
+    turnLeft,
+    turnRight
+}

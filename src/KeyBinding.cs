@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class KeyBinding
+{
+    public KeyAction keyAction;
+    public KeyCode keyCode;
+}

@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine: audio clips are blank placeholders with a name and a length;
+// an AudioSource plays nothing but records and reports what it is asked to play.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        public float length { get; private set; }
+        public AudioClip(string name, float length = 1f) { this.name = name; this.length = length; }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool loop;
+        [NotCopied] public readonly List<string> played = new List<string>();
+        [NotCopied] bool playing;
+        [NotCopied] float startedAt;
+
+        // Play was called, Stop was not, and a clip that does not loop has not run its length.
+        public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < clip.length); } }
+
+        bool CanPlay { get { return enabled && gameObject.activeInHierarchy && !gameObject.IsAsset; } }
+
+        public void Play()
+        {
+            if (!CanPlay || clip == null) return;
+            playing = true;
+            startedAt = Time.time;
+            Heard(clip);
+        }
+        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (!CanPlay || clip == null) return;
+            Heard(clip);
+        }
+        public void Stop() { playing = false; }
+
+        void Heard(AudioClip c)
+        {
+            played.Add(c.name);
+            Runtime.Say("sound " + c.name);
+        }
+    }
+}
