@@ -24,6 +24,7 @@ namespace UnityEngine
         static readonly List<(Object target, double due)> doomed = new List<(Object, double)>();
         static readonly List<MonoBehaviour> toWake = new List<MonoBehaviour>();
         static int building;
+        internal static bool Building { get { return building > 0; } }
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static Scene activeScene;

@@ -70,7 +70,8 @@ namespace UnityEngine.UI
                 string v = value ?? "";
                 if (v == this.value) return;
                 this.value = v;
-                if (gameObject.activeInHierarchy && !gameObject.IsAsset)
+                // What a scene is built with is not news; a change while it plays is.
+                if (gameObject.activeInHierarchy && !gameObject.IsAsset && !Runtime.Building)
                     Runtime.Say("text " + gameObject.name + ": " + v.Replace("\r", "").Replace("\n", " / "));
             }
         }
