@@ -19,6 +19,7 @@ public static partial class DungeonScene
     {
         public string[] Rows;
         public Action<char, Vector3> Legend;
+        public Action Setup;
         public int FirstRow;
 
         // The position of a character of this block, for targets.
@@ -67,6 +68,7 @@ public static partial class DungeonScene
         BuildHero(areas[areas.Count - 1].At('S'));
         BuildMap();
 
+        foreach (Area area in areas) area.Setup?.Invoke();
         foreach (Area area in areas)
         {
             for (int r = 0; r < area.Rows.Length; r++)
@@ -89,9 +91,10 @@ public static partial class DungeonScene
     static partial void AddFightArea();
     static partial void AddInventoryArea();
 
-    public static Area AddArea(string[] rows, Action<char, Vector3> legend)
+    // The setup runs once the hero and the HUD exist, before the legend places the block's things.
+    public static Area AddArea(string[] rows, Action<char, Vector3> legend, Action setup = null)
     {
-        var area = new Area { Rows = rows, Legend = legend };
+        var area = new Area { Rows = rows, Legend = legend, Setup = setup };
         areas.Add(area);
         int row = 0;
         foreach (Area a in areas)
