@@ -143,7 +143,7 @@ public static class Host
         return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
-    // The hero's tile and facing, health, mana and the texts on screen.
+    // The hero's tile and facing, health, mana, the texts and toggles on screen and the music.
     static void Look()
     {
         GameObject hero = GameObject.FindWithTag("Hero");
@@ -158,17 +158,25 @@ public static class Host
         }
         foreach (Text text in Runtime.Objects.SelectMany(g => g.GetComponents<Text>()))
         {
-            if (OnScreen(text)) Say("  " + text.name + ": " + text.text.Replace("\n", " / "));
+            if (!string.IsNullOrEmpty(text.text) && text.color.a > 0f && OnScreen(text)) Say("  " + text.name + ": " + text.text.Replace("\n", " / "));
+        }
+        foreach (AudioSource source in Runtime.Objects.SelectMany(g => g.GetComponents<AudioSource>()))
+        {
+            if (source.isPlaying && source.loop) Say("  playing " + source.clip.name + " at volume " + source.volume.ToString("0.##"));
+        }
+        foreach (Toggle toggle in Runtime.Objects.SelectMany(g => g.GetComponents<Toggle>()))
+        {
+            if (OnScreen(toggle)) Say("  " + toggle.name + ": " + (toggle.isOn ? "on" : "off"));
         }
     }
 
-    // A text is on screen while its object is active, it has words and colour, and no panel
-    // above it has slid it off the screen.
-    static bool OnScreen(Text text)
+    // A UI element is on screen while its object is active and no panel above it has slid it
+    // off the screen.
+    static bool OnScreen(Behaviour element)
     {
-        if (!text.isActiveAndEnabled || string.IsNullOrEmpty(text.text) || text.color.a <= 0f) return false;
+        if (!element.isActiveAndEnabled) return false;
         Vector3 offset = Vector3.zero;
-        for (Transform t = text.transform; t != null && t.GetComponent<Canvas>() == null; t = t.parent)
+        for (Transform t = element.transform; t != null && t.GetComponent<Canvas>() == null; t = t.parent)
         {
             offset += t.localPosition;
         }
