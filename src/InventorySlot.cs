@@ -264,7 +264,7 @@ using UnityEngine.UI;
                         ChangeRightHandSprite.Instance.ChangeActionSprite(itemSprite); // Change Right Hand
                         AudioManager.Instance.PlaySound2D("DropMetal");
                     }
-                    else if (from.weaponSlot && inventoryItem.inWeaponSlot && !armorSlot && !magicSlot) {
+                    else if (from.weaponSlot && inventoryItem.inWeaponSlot && !armorSlot && !magicSlot && !helmetSlot && !legSlot && !feetSlot) {
                         // Weapon hand
                         from.isFull = false;
                         from.currentItem = null;
@@ -299,7 +299,7 @@ using UnityEngine.UI;
                         ChangeLeftHandSprite.Instance.ChangeActionSprite(itemSprite); // Change Left Hand
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
-                    else if (from.magicSlot && inventoryItem.inMagicSlot && !armorSlot && !weaponSlot) {
+                    else if (from.magicSlot && inventoryItem.inMagicSlot && !armorSlot && !weaponSlot && !helmetSlot && !legSlot && !feetSlot) {
                         // WANDS AND CO
                         from.isFull = false;
                         from.currentItem = null;
