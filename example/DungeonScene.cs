@@ -64,8 +64,11 @@ public static partial class DungeonScene
         Items = new ingameItem[160];
         for (int i = 0; i < Items.Length; i++) Items[i] = new ingameItem();
 
+        // The hero comes first, so that on load its inventory counts are back before the slots.
+        Hero = Make.Obj("Hero", null, areas[areas.Count - 1].At('S'));
+        Make.Add<SaveableEntity>(Hero);
         BuildHud();
-        BuildHero(areas[areas.Count - 1].At('S'));
+        BuildHero();
         BuildMap();
 
         foreach (Area area in areas) area.Setup?.Invoke();
@@ -115,9 +118,8 @@ public static partial class DungeonScene
 
     // ---- The hero ----------------------------------------------------------------------------
 
-    static void BuildHero(Vector3 start)
+    static void BuildHero()
     {
-        Hero = Make.Obj("Hero", null, start);
         Hero.tag = "Hero";
         Make.Box(Hero, Vector3.one, true);
         Transform hero = Hero.transform;

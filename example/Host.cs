@@ -79,6 +79,7 @@ public static class Host
     static bool Click(GameObject target)
     {
         if (target == null) return false;
+        if (target.GetComponent<IPointerClickHandler>() == null && ItemIn(target) != null) target = ItemIn(target).gameObject;
         EventSystem.current?.SetSelectedGameObject(target);
         Input.SetMouseButton(0, true);
         Runtime.Frame(FrameTime);

@@ -15,6 +15,8 @@ public class SaveTests : GameTest
         NewGame();
         Health.TakeDamage(5f);
         XPSystem.Instance.GainExp(150);
+        InventoryManager.Instance.PickupItem(15);
+        InventoryManager.Instance.PickupItem(15);
         Do("press UpArrow", "wait 0.5", "press Escape", "click SaveGame", "wait 1");
         Assert.True(File.Exists(Path.Combine(DataPath, "SaveGame.json")));
 
@@ -25,6 +27,7 @@ public class SaveTests : GameTest
         Assert.Equal(26f, HealthSystem.Instance.maxHitPoint);
         Assert.Equal(1, HealthSystem.Instance.movesTotal);
         Assert.Equal("Level 2", Find("LevelStat").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("2", Find("Backpack1").GetComponentInChildren<InventoryItem>().Amount.text);
 
         // Quit and start again: Continue brings the same back.
         Runtime.Reset();
