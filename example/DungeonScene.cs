@@ -127,7 +127,7 @@ public static partial class DungeonScene
         var head = Make.Obj("Head", hero);
         var camera = Make.Obj("Main Camera", head.transform);
         camera.tag = "MainCamera";
-        Make.Add<Camera>(camera);
+        Make.Add<Camera>(camera).farClipPlane = 18f;
         Make.Add<Shaker>(camera);
         Make.Add<Die>(camera);
         Make.Add<Light>(Make.Obj("HeroLight", hero));

@@ -58,7 +58,14 @@ public static class Make
     public static Sprite Sprite(string name) { return new Sprite(name); }
     public static Texture2D Texture(string name) { return new Texture2D(name); }
 
-    public static AudioSource Audio(GameObject go) { return go.AddComponent<AudioSource>(); }
+    // A sound source in the world: heard only near it.
+    public static AudioSource Audio(GameObject go)
+    {
+        var source = go.AddComponent<AudioSource>();
+        source.spatialBlend = 1f;
+        source.maxDistance = 3f * Tile;
+        return source;
+    }
 
     public static Animator Animator(GameObject go, params string[] clips)
     {

@@ -15,6 +15,10 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
+        // 0 plays the same everywhere; above 0 the source sits in the world and is not heard
+        // from further than maxDistance away from the main camera.
+        public float spatialBlend;
+        public float maxDistance = 500f;
         [NotCopied] public readonly List<string> played = new List<string>();
         [NotCopied] bool playing;
         [NotCopied] float startedAt;
@@ -42,6 +46,8 @@ namespace UnityEngine
         void Heard(AudioClip c)
         {
             played.Add(c.name);
+            Camera listener = Camera.main;
+            if (spatialBlend > 0f && listener != null && Vector3.Distance(listener.transform.position, transform.position) > maxDistance) return;
             Runtime.Say("sound " + c.name);
         }
     }

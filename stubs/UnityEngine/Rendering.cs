@@ -200,8 +200,11 @@ namespace UnityEngine
             Tell(name);
         }
 
+        // Seen unless it lies in the world beyond the main camera's far clip plane.
         void Tell(string state)
         {
+            Camera eye = Camera.main;
+            if (!(transform is RectTransform) && eye != null && Vector3.Distance(eye.transform.position, transform.position) > eye.farClipPlane) return;
             if (enabled && gameObject.activeInHierarchy && !gameObject.IsAsset) Runtime.Say("anim " + gameObject.name + " " + state);
         }
     }
