@@ -17,6 +17,7 @@ public class HeroTornadoSpell : MonoBehaviour
 
     [Header("Physics RayCast")]
     public float castDistance = 8f;
+    void Start() { nextActionTime = Time.time; }
     void Update()
     { if (Time.time > nextActionTime ) {nextActionTime += period; RayCastCheck();}}
   

@@ -16,7 +16,7 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
-        Random.InitState(7);
+        UnityEngine.Random.InitState(7);
         Host.Start(DataPath);
     }
 
