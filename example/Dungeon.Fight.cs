@@ -67,6 +67,7 @@ public static partial class DungeonScene
                     var archer = Enemy("Archer", p, loot);
                     archer.transform.eulerAngles = new Vector3(0f, -90f, 0f);
                     archer.maxHealth = 20;
+                    archer.EnemyDamage = 3;
                     archer.projectilePoint = Make.Obj("ArcherProjectilePoint", archer.transform, new Vector3(0f, 0f, 2f)).transform;
                     var arrow = Make.Prefab("Arrow", typeof(SpriteRenderer), typeof(Rigidbody), typeof(EnemyProjectile));
                     Make.Box(arrow, new Vector3(0.5f, 0.5f, 0.5f), true);

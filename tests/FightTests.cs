@@ -148,8 +148,24 @@ public class FightTests : GameTest
         EnemyAI spider = Enemy("Spider");
         Before('k', 2f);
         Hero_.RestoreMana(20f);
-        Cast(138, 20, "wait 3");
+        Cast(138, 20, "wait 3.5");
+        Assert.Equal(spider.transform.position.x, Find("Tornado(Clone)").transform.position.x, 1);
         Assert.True(spider.currentHealth < 30);
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(22, 1, true)]
+    [InlineData(29, 8, false)]
+    public void ProjectileOfTheEnemysElementHealsIt(int scroll, int spell, bool heals)
+    {
+        NewGame();
+        EnemyAI imp = Enemy("FireImp");
+        Before('e', 3f);
+        Cast(scroll, spell, "wait 1.5");
+        Assert.Equal(heals, imp.currentHealth > 30);
+        Assert.Equal(heals, Said("anim FireImpHeart Heart"));
+        Assert.Equal(!heals, imp.currentHealth < 30);
         NoErrors();
     }
 
@@ -172,6 +188,7 @@ public class FightTests : GameTest
         Do("click WeaponHand", "wait 0.6");
         Assert.True(Said("sound EnemyDie"));
         Assert.True(Said("text PopupText: 60 XP"));
+        Assert.True(Said("text XPStat: XP/Next 60/100"));
         Assert.True(Said("text KillsStat: Enemies killed 1"));
         Do("click");
         Assert.NotNull(Find("Backpack1").GetComponentInChildren<InventoryItem>());
@@ -210,6 +227,7 @@ public class FightTests : GameTest
         Hero_.UpdateArmor(armour);
         Hero_.TakeDamage(10f);
         Assert.Equal(20f - lost, Hero_.hitPoint, 3);
+        Assert.Equal((20f - lost) + "/20", Find("HealthText").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -229,6 +247,10 @@ public class FightTests : GameTest
         Assert.False(Hero_.Poisoned);
         Assert.False(Find("PoisonDrop").activeSelf);
         Assert.InRange(Hero_.hitPoint, 10f, 11f);
+        GameManager.Instance.godMode = true;
+        Do("wait 0.1");
+        Assert.Equal((20f, 20f), (Hero_.hitPoint, Hero_.manaPoint));
+        GameManager.Instance.godMode = false;
         NoErrors();
     }
 
