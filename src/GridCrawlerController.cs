@@ -1,6 +1,6 @@
 /*
  * Moves the hero on the grid: one tile forward, back, left or right, or a 90 degree turn, each
- * over a short time. A collider tagged Wall in the way stops a step unless no-clip is on. Input
+ * over a short time. A wall or an enemy in the way stops a step unless no-clip is on. Input
  * does nothing while the GameManager freezes it, while the controller is locked by a teleport or
  * during a move. Holding the right mouse button looks around with the camera.
  */
@@ -89,7 +89,7 @@ public class GridCrawlerController : MonoBehaviour
             return;
         }
 
-        if (!GameManager.Instance.noClip && Physics.Raycast(transform.position, direction, out RaycastHit hit, stepSize) && hit.transform.CompareTag("Wall"))
+        if (!GameManager.Instance.noClip && Physics.Raycast(transform.position, direction, out RaycastHit hit, stepSize) && (hit.transform.CompareTag("Wall") || hit.transform.CompareTag("Enemy")))
         {
             AudioManager.Instance.PlaySound2D("WallBump");
             return;

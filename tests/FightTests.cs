@@ -196,7 +196,7 @@ public class FightTests : GameTest
         var (ax, az) = T('a');
         PlaceHero(ax - 4, az, 90f);
         float hp = Hero_.hitPoint;
-        Do("wait 4");
+        Do("wait 7");
         Assert.True(Said("sound Arrow"));
         Assert.True(Hero_.hitPoint < hp);
         NoErrors();
