@@ -57,7 +57,6 @@ public static partial class DungeonScene
         WorldItemType(143, "CraterScroll", 0, 0, 0, false);
         WorldItemType(144, "TeleportSphere", 0, 0, 0, false);
 
-        Make.Add<LoadingText>(Make.Text("LoadingText", Host.Find("HUDPanel").transform).gameObject);
         var ambient = Make.Add<AmbientLight>(Make.Obj("AmbientLight", Level));
         ambient.Bright = ambient.Power = RenderSettings.ambientLight;
         ambient.Dark = new Color(0.02f, 0.02f, 0.02f, 1f);

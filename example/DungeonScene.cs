@@ -45,6 +45,7 @@ public static partial class DungeonScene
     public static void Build()
     {
         areas.Clear();
+        AddArea(new[] { "###" }, (c, p) => { });
         AddWorldArea();
         AddDoorsArea();
         AddTrapsArea();

@@ -58,6 +58,7 @@ public static class MainMenuScene
         Make.Button("OptionsButton", menu.transform, mainMenu.ShowOptions);
         Make.Button("CreditsButton", menu.transform, mainMenu.ShowCredits);
         Make.Button("Quit", menu.transform, mainMenu.Quit);
+        Make.Add<LoadingText>(Make.Text("LoadingText", menu.transform).gameObject);
 
         var options = Make.Ui("Options", canvas, new Vector3(0f, 2000f, 0f));
         Make.Text("OptionsTitle", options.transform, "Options");

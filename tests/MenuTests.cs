@@ -52,8 +52,10 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void PanelsCreditsEscapeAndQuit()
+    public void PanelsCreditsEscapeLoadingTextAndQuit()
     {
+        Do("wait 1.5");
+        Assert.True(Said("text LoadingText: Loading...") && Said("text LoadingText: Loading."));
         Transform menu = Find("Menu").transform, options = Find("Options").transform;
         Do("click OptionsButton");
         Assert.Equal(0f, options.localPosition.y);

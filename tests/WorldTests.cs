@@ -126,7 +126,6 @@ public class WorldTests : GameTest
         Assert.True(Find("WizText").GetComponent<Text>().color.a <= 0f);
 
         Assert.StartsWith("FPS: 30", Text("FPSCounter"));
-        Assert.True(Said("text LoadingText: Loading...") && Said("text LoadingText: Loading."));
         Do("wait 61");
         Assert.StartsWith("Play time 00:01:", Text("Uptime"));
 
