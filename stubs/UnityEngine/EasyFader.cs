@@ -10,7 +10,6 @@ public static class EasyFader
 
     // The overlay as a player sees it now.
     public static Color Current { get; private set; } = Color.clear;
-    public static bool IsFading { get { return elapsed < duration; } }
 
     public static void FadeIn(Color color, float seconds) { Start(new Color(color.r, color.g, color.b, 1f), seconds, "in", color); }
     public static void FadeOut(Color color, float seconds) { Start(new Color(color.r, color.g, color.b, 0f), seconds, "out", color); }

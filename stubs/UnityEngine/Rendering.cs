@@ -46,11 +46,6 @@ namespace UnityEngine
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
-        public static bool fullScreen
-        {
-            get { return fullScreenMode != FullScreenMode.Windowed; }
-            set { fullScreenMode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed; }
-        }
         // The monitor's own resolution.
         public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080, refreshRate = 60 }; } }
 
@@ -185,7 +180,6 @@ namespace UnityEngine
         [NotCopied] public readonly List<string> played = new List<string>();
         [NotCopied] readonly HashSet<string> triggers = new HashSet<string>();
 
-        public string LastState { get { return played.Count > 0 ? played[played.Count - 1] : null; } }
 
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
         public void Play(string stateName, int layer, float normalizedTime)
