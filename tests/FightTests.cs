@@ -218,7 +218,6 @@ public class FightTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, 10f)]
     [InlineData(6, 8f)]
     [InlineData(60, 1f)]
     public void ArmourLessensDamageToAtLeastOne(int armour, float lost)

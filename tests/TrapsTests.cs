@@ -31,7 +31,7 @@ public class TrapsTests : GameTest
     }
 
     [Fact]
-    public void The_lever_switches_the_fire_off_and_the_floor_spikes_hurt_the_hero()
+    public void TheLeverSwitchesTheFireOffAndTheFloorSpikesHurtTheHero()
     {
         PlaceHero(1, At("FireTrap").z / 4f, 90f);
         Do("press UpArrow", "wait 0.5", "press LeftArrow", "wait 0.5", "click", "wait 0.5");
@@ -56,7 +56,7 @@ public class TrapsTests : GameTest
     [InlineData("FireTrap", 3.5f)]
     [InlineData("ArrowTrap", 1f)]
     [InlineData("PoisonTrap", 1f)]
-    public void Each_trap_hurts_the_hero_standing_on_it(string trap, float seconds)
+    public void EachTrapHurtsTheHeroStandingOnIt(string trap, float seconds)
     {
         StandOn(trap);
         Do("wait " + seconds);
@@ -67,7 +67,7 @@ public class TrapsTests : GameTest
     [Theory]
     [InlineData(false, 20f)]
     [InlineData(true, 16f)]
-    public void The_bomb_hurts_only_a_hero_who_stays(bool stay, float health)
+    public void TheBombHurtsOnlyAHeroWhoStays(bool stay, float health)
     {
         Vector3 bomb = At("Bomb");
         PlaceHero(bomb.x / 4f + 1, bomb.z / 4f, 270f);
@@ -81,7 +81,7 @@ public class TrapsTests : GameTest
     }
 
     [Fact]
-    public void Traps_that_hurt_enemies_hurt_them_and_hero_only_traps_ignore_them()
+    public void TrapsThatHurtEnemiesHurtThemAndHeroOnlyTrapsIgnoreThem()
     {
         EnemyAI spiked = Enemy("SpikeTrap");
         Do("wait 0.5");
@@ -108,7 +108,7 @@ public class TrapsTests : GameTest
     [InlineData("ElectricField", true, false, false)]
     [InlineData("HatchTrapPressurePlate", true, false, true)]
     [InlineData("ArrowTrap", true, false, true)]
-    public void Fire_and_air_enemies_are_healed_by_their_element(string trap, bool fire, bool air, bool healed)
+    public void FireAndAirEnemiesAreHealedByTheirElement(string trap, bool fire, bool air, bool healed)
     {
         EnemyAI enemy = Enemy(trap, fire, air, iq: true);
         Do("wait 3.5");
@@ -120,7 +120,7 @@ public class TrapsTests : GameTest
     [Theory]
     [InlineData(false, 16f)]
     [InlineData(true, 20f)]
-    public void The_rope_spares_the_fall_into_the_pit(bool rope, float health)
+    public void TheRopeSparesTheFallIntoThePit(bool rope, float health)
     {
         if (rope) InventoryManager.Instance.PickupItem(60);
         StandOn("HatchTrap");
@@ -135,7 +135,7 @@ public class TrapsTests : GameTest
     [Theory]
     [InlineData(false, false)]
     [InlineData(true, true)]
-    public void Lava_boots_protect_only_from_an_equipment_slot(bool equip, bool safe)
+    public void LavaBootsProtectOnlyFromAnEquipmentSlot(bool equip, bool safe)
     {
         InventoryManager.Instance.PickupItem(84);
         if (equip) Do("drag Backpack1 FeetSlot");
@@ -147,7 +147,7 @@ public class TrapsTests : GameTest
     }
 
     [Fact]
-    public void The_multi_dart_trap_starts_and_stops_with_its_triggers_and_the_distance()
+    public void TheMultiDartTrapStartsAndStopsWithItsTriggersAndTheDistance()
     {
         var trap = Find("DartTrapMulti").GetComponent<WallProjectileTrapMulti>();
         int Darts() => Runtime.Lines.Count(l => l == "sound Arrow");
