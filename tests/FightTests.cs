@@ -41,6 +41,8 @@ public class FightTests : GameTest
         Assert.True(Said("fade in red 2"));
         Do("wait 3");
         Assert.Equal("HeroDies", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Do("click BackToMenu", "wait 1.5");
+        Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         NoErrors();
     }
 
