@@ -37,15 +37,15 @@ public static class Host
         if (words.Length == 0) return true;
         switch (words[0])
         {
-            case "press" when words.Length == 2:
-                Input.Press(Key(words[1]));
+            case "press" when words.Length == 2 && Enum.TryParse(words[1], true, out KeyCode key):
+                Input.Press(key);
                 Runtime.Frame(FrameTime);
                 Runtime.Frame(FrameTime);
                 return true;
-            case "hold" when words.Length == 3:
-                Input.Hold(Key(words[1]), true);
-                Wait(Seconds(words[2]));
-                Input.Hold(Key(words[1]), false);
+            case "hold" when words.Length == 3 && Enum.TryParse(words[1], true, out KeyCode held) && Seconds(words[2], out float time):
+                Input.Hold(held, true);
+                Wait(time);
+                Input.Hold(held, false);
                 Runtime.Frame(FrameTime);
                 return true;
             case "click" when words.Length == 1:
@@ -64,8 +64,8 @@ public static class Host
                 item.OnPointerEnter(Pointer(item.gameObject));
                 Runtime.Frame(FrameTime);
                 return true;
-            case "wait" when words.Length == 2:
-                Wait(Seconds(words[1]));
+            case "wait" when words.Length == 2 && Seconds(words[1], out float seconds):
+                Wait(seconds);
                 return true;
             case "look":
                 Look();
@@ -134,14 +134,9 @@ public static class Host
         return found.FirstOrDefault(g => g.activeInHierarchy) ?? found.FirstOrDefault();
     }
 
-    static KeyCode Key(string name)
+    static bool Seconds(string text, out float seconds)
     {
-        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
-    }
-
-    static float Seconds(string text)
-    {
-        return float.Parse(text, CultureInfo.InvariantCulture);
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
     }
 
     // The hero's tile and facing, health, mana, the texts and toggles on screen and the music.
