@@ -164,6 +164,7 @@ public class GameManager : MonoBehaviour
     public void MainMenu() {
         StartCoroutine(BackToMainMenu());
         freezePlayerInput = false;
+        freezeOptions = false;
     }
 
     public IEnumerator BackToMainMenu() {

@@ -110,6 +110,12 @@ public class MenuTests : GameTest
         Assert.False(GameManager.Instance.freezePlayerInput);
         Do("press Escape", "click MainMenuButton", "wait 1.5");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+
+        // The next game starts unfrozen: the map key works at once.
+        NewGame();
+        Forget();
+        Do("press M");
+        Assert.True(Said("sound PageTurn"));
         NoErrors();
     }
 }
