@@ -1,6 +1,7 @@
 /*
  * Marks an object whose ISaveable components the save system writes and restores. Its id is the
- * one set in the inspector, or else the object's place in the scene's hierarchy.
+ * one set in the inspector, or else the object's place in the scene's hierarchy when it woke, so
+ * that objects destroyed during play change no other entity's id.
  */
 using System;
 using UnityEngine;
@@ -12,6 +13,8 @@ namespace SaveLoadSystem
         [SerializeField]
         private string id;
 
+        private string placeWhenWoken;
+
         public string Id
         {
             get
@@ -20,13 +23,23 @@ namespace SaveLoadSystem
                 {
                     return id;
                 }
-                string path = "";
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    path = "/" + t.name + (t.parent != null ? "#" + t.GetSiblingIndex() : "") + path;
-                }
-                return path;
+                return placeWhenWoken ?? Place();
             }
+        }
+
+        private void Awake()
+        {
+            placeWhenWoken = Place();
+        }
+
+        private string Place()
+        {
+            string path = "";
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                path = "/" + t.name + (t.parent != null ? "#" + t.GetSiblingIndex() : "") + path;
+            }
+            return path;
         }
 
         [Serializable]

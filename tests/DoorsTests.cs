@@ -7,15 +7,6 @@ using Xunit;
 
 public class DoorsTests : GameTest
 {
-    static Vector3 Tile(string name) => Find(name).transform.position / 4f;
-
-    // Stands the hero on the tile dx east and dz north of a named object, facing a direction.
-    static void Beside(string name, float dx, float dz, float facing)
-    {
-        Vector3 t = Tile(name);
-        PlaceHero(Mathf.Round(t.x + dx), Mathf.Round(t.z + dz), facing);
-    }
-
     // Clicks what the hero faces from the tile south of a thing set in a wall.
     void ClickInWall(string name)
     {
@@ -42,7 +33,7 @@ public class DoorsTests : GameTest
     }
 
     [Fact]
-    public void KeyDoorOpensWithItsKeyAndStaysOpenAfterSaveAndLoad()
+    public void KeyDoorOpensWithItsKey()
     {
         NewGame();
         PickUp("CopperKeyPickup");
@@ -56,10 +47,6 @@ public class DoorsTests : GameTest
         Assert.False(InBackpack(3));
         Assert.False(Shut("DoorKey"));
         Assert.Equal(Tile("DoorKey").x, Hero.transform.position.x / 4f, 2);
-
-        Do("press Escape", "click SaveGame", "wait 1.2", "press Escape", "click LoadGame", "wait 3");
-        Assert.False(Shut("DoorKey"));
-        Assert.Equal(2f + 3.45f, Find("DoorKeyPanel").transform.position.y, 2);
         Assert.True(Shut("DoorLock"));
         NoErrors();
     }

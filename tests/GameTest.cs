@@ -52,6 +52,15 @@ public abstract class GameTest : IDisposable
         Runtime.Frame(Host.FrameTime);
     }
 
+    protected static Vector3 Tile(string name) => Find(name).transform.position / 4f;
+
+    // Stands the hero on the tile dx east and dz north of a named object, facing a direction.
+    protected static void Beside(string name, float dx, float dz, float facing)
+    {
+        Vector3 t = Tile(name);
+        PlaceHero(Mathf.Round(t.x + dx), Mathf.Round(t.z + dz), facing);
+    }
+
     protected static bool Said(string line) => Runtime.Lines.Contains(line);
 
     protected static void Forget() => Runtime.Lines.Clear();
