@@ -117,8 +117,7 @@ public static class Host
         return new PointerEventData(EventSystem.current)
         {
             button = PointerEventData.InputButton.Left,
-            pointerDrag = target,
-            pointerEnter = target
+            pointerDrag = target
         };
     }
 

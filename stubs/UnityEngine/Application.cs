@@ -51,7 +51,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
         static Store store;
@@ -74,17 +73,13 @@ namespace UnityEngine
             }
         }
 
-        static void Remove(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
+        static void Remove(string key) { Data.ints.Remove(key); Data.floats.Remove(key); }
 
         public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; }
         public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; }
-        public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; }
         public static int GetInt(string key, int defaultValue = 0) { return Data.ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return Data.floats.TryGetValue(key, out float v) ? v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return Data.strings.TryGetValue(key, out string v) ? v : defaultValue; }
-        public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Remove(key); }
-        public static void DeleteAll() { Data.ints.Clear(); Data.floats.Clear(); Data.strings.Clear(); }
+        public static void DeleteAll() { Data.ints.Clear(); Data.floats.Clear(); }
 
         public static void Save()
         {

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: audio clips are blank placeholders with a name and a length;
-// an AudioSource plays nothing but records and reports what it is asked to play.
-using System.Collections.Generic;
-
+// an AudioSource plays nothing but reports what it is asked to play.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -19,7 +17,6 @@ namespace UnityEngine
         // from further than maxDistance away from the main camera.
         public float spatialBlend;
         public float maxDistance = 500f;
-        [NotCopied] public readonly List<string> played = new List<string>();
         [NotCopied] bool playing;
         [NotCopied] float startedAt;
 
@@ -45,7 +42,6 @@ namespace UnityEngine
 
         void Heard(AudioClip c)
         {
-            played.Add(c.name);
             Camera listener = Camera.main;
             if (spatialBlend > 0f && listener != null && Vector3.Distance(listener.transform.position, transform.position) > maxDistance) return;
             Runtime.Say("sound " + c.name);

@@ -28,10 +28,8 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public InputButton button;
-        public Vector2 position;
         public Vector2 delta;
         public GameObject pointerDrag;
-        public GameObject pointerEnter;
         public bool dragging;
     }
 

@@ -31,7 +31,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         // Host: the key (or KeyCode.Mouse0..) goes down in the next frame and up in the one after.
         public static void Press(KeyCode key) { pressed.Add(key); }
@@ -59,25 +58,11 @@ namespace UnityEngine
             mouse = Vector3.zero;
         }
 
-        static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>
-        {
-            { "space", KeyCode.Space }, { "escape", KeyCode.Escape }, { "return", KeyCode.Return }, { "enter", KeyCode.Return },
-            { "tab", KeyCode.Tab }, { "backspace", KeyCode.Backspace }, { "delete", KeyCode.Delete },
-            { "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow },
-            { "left shift", KeyCode.LeftShift }, { "right shift", KeyCode.RightShift },
-            { "left ctrl", KeyCode.LeftControl }, { "right ctrl", KeyCode.RightControl },
-            { "left alt", KeyCode.LeftAlt }, { "right alt", KeyCode.RightAlt },
-        };
-
-        // Unity's key names: "w", "1", "space", "left shift", "f1", "mouse 0", ...
+        // Unity's key names for the letters: "w", "e", ...
         static KeyCode KeyFromName(string name)
         {
             string n = (name ?? "").ToLowerInvariant();
             if (n.Length == 1 && n[0] >= 'a' && n[0] <= 'z') return KeyCode.A + (n[0] - 'a');
-            if (n.Length == 1 && n[0] >= '0' && n[0] <= '9') return KeyCode.Alpha0 + (n[0] - '0');
-            if (names.TryGetValue(n, out KeyCode k)) return k;
-            if (n.Length > 1 && n[0] == 'f' && int.TryParse(n.Substring(1), out int f) && f >= 1 && f <= 12) return KeyCode.F1 + (f - 1);
-            if (n.StartsWith("mouse ") && int.TryParse(n.Substring(6), out int m) && m >= 0 && m <= 6) return KeyCode.Mouse0 + m;
             throw new ArgumentException("Input Key named: " + name + " is unknown");
         }
     }

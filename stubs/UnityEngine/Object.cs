@@ -43,14 +43,10 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.dontDestroy = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        { return (T)Runtime.Clone(original, null, false, Vector3.zero, Quaternion.identity); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object
-        { return (T)Runtime.Clone(original, parent, false, Vector3.zero, Quaternion.identity); }
+        { return (T)Runtime.Clone(original, parent, Vector3.zero, Quaternion.identity); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        { return (T)Runtime.Clone(original, null, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        { return (T)Runtime.Clone(original, parent, true, position, rotation); }
+        { return (T)Runtime.Clone(original, null, position, rotation); }
 
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
@@ -77,7 +73,6 @@ namespace UnityEngine
         public int layer;
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -126,9 +121,8 @@ namespace UnityEngine
             if (type == typeof(Transform)) return transform;
             if (type == typeof(RectTransform)) return UseRectTransform();
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in req.types)
-                    if (need != null && GetComponent(need) == null)
-                        AddComponent(need == typeof(Collider) ? typeof(BoxCollider) : need);
+                if (GetComponent(req.type) == null)
+                    AddComponent(req.type == typeof(Collider) ? typeof(BoxCollider) : req.type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);
@@ -152,22 +146,12 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return (Component)GetComponentsInChildren<Component>(includeInactive).FirstOrDefault(type.IsInstanceOfType);
-        }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
             var found = new List<T>();
             CollectInChildren(this, includeInactive, found);
-            return found.ToArray();
+            return found.Count > 0 ? found[0] : default(T);
         }
         static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> found)
         {
@@ -183,15 +167,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default(T);
-        }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
         }
 
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -216,12 +191,8 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) { return go.CompareTag(tag); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
     }
 
     public class Behaviour : Component
@@ -246,7 +217,7 @@ namespace UnityEngine
         internal bool awoken, live, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -254,22 +225,12 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name); return null; }
             object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
             var routine = m.Invoke(this, args) as IEnumerator;
-            return routine == null ? null : Runtime.StartCoroutine(this, routine, methodName);
+            return routine == null ? null : Runtime.StartCoroutine(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) Runtime.Stop(routine); }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray()) if (c.root == routine) Runtime.Stop(c);
-        }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) Runtime.Stop(c);
-        }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) Runtime.Stop(c); }
 
         public static void print(object message) { Debug.Log(message); }
-
-        public void Invoke(string methodName, float time) { Runtime.AddInvoke(this, methodName, time); }
     }
 
     public class YieldInstruction { }
@@ -277,8 +238,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string methodName;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double resumeTime;
         internal int yieldFrame;
@@ -297,10 +256,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type[] types;
-        public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -309,5 +266,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class TextAreaAttribute : Attribute { }
 }

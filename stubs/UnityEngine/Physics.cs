@@ -22,7 +22,7 @@ namespace UnityEngine
             if (!Live) return false;
             WorldBox(out Vector3 min, out Vector3 max);
             if (!Physics.RayBox(ray.origin, ray.direction, min, max, out float t) || t > maxDistance) return false;
-            hitInfo = new RaycastHit(this, ray.GetPoint(t), t);
+            hitInfo = new RaycastHit(this, t);
             return true;
         }
     }
@@ -52,15 +52,13 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic;
     }
 
     public struct RaycastHit
     {
         Collider hitCollider;
-        public Vector3 point;
         public float distance;
-        internal RaycastHit(Collider c, Vector3 point, float distance) { hitCollider = c; this.point = point; this.distance = distance; }
+        internal RaycastHit(Collider c, float distance) { hitCollider = c; this.distance = distance; }
         public Collider collider { get { return hitCollider; } }
         public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
     }
@@ -69,8 +67,6 @@ namespace UnityEngine
     {
         const float Touch = 1e-4f;
 
-        // Whether Raycast and OverlapSphere see trigger colliders (Unity's project setting).
-        public static bool queriesHitTriggers = true;
         const int IgnoreRaycastLayer = 2;
 
         static IEnumerable<Collider> LiveColliders()
@@ -78,11 +74,11 @@ namespace UnityEngine
             foreach (Collider c in Runtime.colliders.ToArray()) if (c.Live) yield return c;
         }
 
-        // What queries see: not the Ignore Raycast layer, triggers only if queriesHitTriggers.
+        // What queries see: all but the Ignore Raycast layer, triggers included.
         static IEnumerable<Collider> Queried()
         {
             foreach (Collider c in LiveColliders())
-                if (c.go.layer != IgnoreRaycastLayer && (queriesHitTriggers || !c.isTrigger)) yield return c;
+                if (c.go.layer != IgnoreRaycastLayer) yield return c;
         }
 
         // Entry distance of a ray into a box; a ray starting inside the box does not hit it.
@@ -118,7 +114,7 @@ namespace UnityEngine
                 c.WorldBox(out Vector3 min, out Vector3 max);
                 if (RayBox(origin, dir, min, max, out float t) && t <= maxDistance && (!any || t < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit(c, origin + dir * t, t);
+                    hitInfo = new RaycastHit(c, t);
                     any = true;
                 }
             }
@@ -152,13 +148,13 @@ namespace UnityEngine
         // Pairs that overlapped at the last step, in the order they started.
         static List<(Collider, Collider)> touching = new List<(Collider, Collider)>();
 
-        internal static void Reset() { touching = new List<(Collider, Collider)>(); queriesHitTriggers = true; }
+        internal static void Reset() { touching = new List<(Collider, Collider)>(); }
 
         // One physics step: rigidbodies move by their velocity, then trigger messages are sent.
         internal static void Step(float dt)
         {
             foreach (Rigidbody rb in Runtime.rigidbodies.ToArray())
-                if (!rb.destroyed && !rb.isKinematic && rb.gameObject.activeInHierarchy && !rb.gameObject.IsAsset)
+                if (!rb.destroyed && rb.gameObject.activeInHierarchy && !rb.gameObject.IsAsset)
                     rb.transform.position += rb.velocity * dt;
 
             var live = new List<Collider>(LiveColliders());

@@ -37,8 +37,7 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width, height, refreshRate;
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
+        public int width, height;
     }
 
     public static class Screen
@@ -47,7 +46,7 @@ namespace UnityEngine
         public static int height { get; private set; } = 720;
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
         // The monitor's own resolution.
-        public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080, refreshRate = 60 }; } }
+        public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
 
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate = 0)
         {
@@ -86,18 +85,12 @@ namespace UnityEngine
     public sealed class Light : Behaviour
     {
         public float intensity = 1f;
-        public float range = 10f;
-        public Color color = Color.white;
     }
 
-    public class Texture : Object
-    {
-        public int width, height;
-    }
+    public class Texture : Object { }
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
         // A blank placeholder that carries a name.
         public Texture2D(string name) { this.name = name; }
     }
@@ -110,10 +103,9 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
         public Texture mainTexture;
         public Material(string name) { this.name = name; }
-        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
+        public Material(Material source) { name = source.name; mainTexture = source.mainTexture; }
     }
 
     public sealed class MaterialPropertyBlock
@@ -172,27 +164,15 @@ namespace UnityEngine
         public AnimationClip[] animationClips { get { return clips; } }
     }
 
-    // Records the states and triggers it is asked to play.
+    // Reports the states and triggers it is asked to play.
     public sealed class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         public bool keepAnimatorControllerStateOnDisable;
-        [NotCopied] public readonly List<string> played = new List<string>();
-        [NotCopied] readonly HashSet<string> triggers = new HashSet<string>();
-
 
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            played.Add(stateName);
-            Tell(stateName);
-        }
-        public void SetTrigger(string name)
-        {
-            triggers.Add(name);
-            played.Add(name);
-            Tell(name);
-        }
+        public void Play(string stateName, int layer, float normalizedTime) { Tell(stateName); }
+        public void SetTrigger(string name) { Tell(name); }
 
         // Seen unless it lies in the world beyond the main camera's far clip plane.
         void Tell(string state)

@@ -20,7 +20,6 @@ namespace UnityEngine
         internal static readonly List<Rigidbody> rigidbodies = new List<Rigidbody>();
         internal static readonly List<Camera> cameras = new List<Camera>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(MonoBehaviour owner, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
         static readonly List<(Object target, double due)> doomed = new List<(Object, double)>();
         static readonly List<MonoBehaviour> toWake = new List<MonoBehaviour>();
         static int building;
@@ -87,7 +86,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Objects { get { return SceneObjects(); } }
 
         // One frame: input edges, Start, FixedUpdate, physics (rigidbodies, triggers), Update,
-        // Invoke, coroutines, LateUpdate, fades, end-of-frame coroutines, destroys, scene load.
+        // coroutines, LateUpdate, end-of-frame coroutines, destroys, scene load.
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
@@ -99,10 +98,8 @@ namespace UnityEngine
             Broadcast("FixedUpdate");
             Physics.Step(Time.deltaTime);
             Broadcast("Update");
-            RunInvokes();
             RunCoroutines(false);
             Broadcast("LateUpdate");
-            EasyFader.Tick(Time.unscaledDeltaTime);
             RunCoroutines(true);
             RunDestroys();
             if (requestedScene != null)
@@ -121,20 +118,20 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame(deltaTime);
         }
 
-        // Forgets every object and all engine state (time, input, screen, prefs in memory, fader,
+        // Forgets every object and all engine state (time, input, screen, prefs in memory,
         // reports); registered scenes stay.
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             objects.Clear(); behaviours.Clear(); colliders.Clear(); rigidbodies.Clear(); cameras.Clear();
-            coroutines.Clear(); invokes.Clear(); doomed.Clear(); toWake.Clear();
+            coroutines.Clear(); doomed.Clear(); toWake.Clear();
             building = 0;
             requestedScene = null;
             activeScene = default(Scene);
             EventSystem.current = null;
             Time.Reset(); Input.Reset(); Screen.Reset(); Cursor.Reset(); RenderSettings.Reset();
-            Application.Reset(); PlayerPrefs.Reset(); EasyFader.Reset(); Physics.Reset(); SceneManager.Reset();
+            Application.Reset(); PlayerPrefs.Reset(); Physics.Reset(); SceneManager.Reset();
             Lines.Clear(); Errors.Clear();
         }
 
@@ -227,7 +224,7 @@ namespace UnityEngine
                     if (mb.started || !mb.live || mb.destroyed) continue;
                     mb.started = true;
                     any = true;
-                    if (Call(mb, "Start") is IEnumerator routine && mb.gameObject.activeInHierarchy) StartCoroutine(mb, routine, "Start");
+                    if (Call(mb, "Start") is IEnumerator routine && mb.gameObject.activeInHierarchy) StartCoroutine(mb, routine);
                 }
                 if (!any) break;
             }
@@ -322,7 +319,6 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy && !go.IsAsset) ActiveChanged(go, false);
-                SendDestroy(go);
                 go.transform.Attach(null);
                 MarkDestroyed(go);
             }
@@ -333,18 +329,10 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 Deactivate(c);
-                if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
                 c.go.components.Remove(c);
                 c.destroyed = true;
             }
             else obj.destroyed = true;
-        }
-
-        static void SendDestroy(GameObject go)
-        {
-            foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Call(mb, "OnDestroy");
-            foreach (Transform child in go.transform.children.ToArray()) SendDestroy(child.gameObject);
         }
 
         static void MarkDestroyed(GameObject go)
@@ -363,9 +351,9 @@ namespace UnityEngine
         internal static void RequestScene(string name) { if (name != null) requestedScene = name; }
 
 
-        // ---- Coroutines and Invoke ---------------------------------------------------------
+        // ---- Coroutines --------------------------------------------------------------------
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
             if (owner.destroyed || !owner.go.activeInHierarchy)
@@ -373,7 +361,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, methodName = methodName, root = routine };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             owner.coroutines.Add(c);
             coroutines.Add(c);
@@ -440,28 +428,9 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
-        {
-            invokes.Add((owner, method, Time.now + Math.Max(0f, time)));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (var i in invokes.ToArray())
-            {
-                if (i.due > Time.now) continue;
-                if (!i.owner.destroyed && !i.owner.go.activeInHierarchy) continue;
-                invokes.Remove(i);
-                if (i.owner.destroyed) continue;
-                MethodInfo m = FindMethod(i.owner.GetType(), i.method, 0);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
-                else Invoke(i.owner, m, null);
-            }
-        }
-
         // ---- Instantiate -------------------------------------------------------------------
 
-        internal static Object Clone(Object original, Transform parent, bool hasPose, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, Transform parent, Vector3 position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -472,13 +441,8 @@ namespace UnityEngine
                 if (kv.Key is Component from) CopyFields(from, (Component)kv.Value, map);
             clone.name = src.name + "(Clone)";
             Transform t = clone.transform;
-            if (parent != null)
-            {
-                t.Attach(parent);
-                if (hasPose) { t.position = position; t.rotation = rotation; }
-            }
-            else if (hasPose) { t.localPosition = position; t.localRotation = rotation; }
-            else { t.localPosition = src.transform.position; t.localRotation = src.transform.rotation; t.localScale = src.transform.lossyScale; }
+            if (parent != null) t.Attach(parent);
+            else { t.localPosition = position; t.localRotation = rotation; }
             Register(clone);
             if (clone.activeInHierarchy && !clone.IsAsset) ActiveChanged(clone, true);
             return original is GameObject ? clone : (Object)map[original];

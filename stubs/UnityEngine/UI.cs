@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> calls = new List<Delegate>();
 
-        public void RemoveAllListeners() { calls.Clear(); }
-
         // A copy for a clone: listeners bound to objects of the original point at their clones.
         internal UnityEventBase CopyFor(Func<object, object> map)
         {
@@ -32,7 +30,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
     }
 
@@ -90,11 +87,7 @@ namespace UnityEngine.UI
         public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-        internal bool Usable { get { return interactable && isActiveAndEnabled; } }
-    }
+    public class Selectable : UIBehaviour { }
 
     public class Button : Selectable, IPointerClickHandler
     {
@@ -104,7 +97,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && Usable) onClick.Invoke();
+            if (eventData.button == PointerEventData.InputButton.Left && isActiveAndEnabled) onClick.Invoke();
         }
     }
 
@@ -129,7 +122,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && Usable) isOn = !isOn;
+            if (eventData.button == PointerEventData.InputButton.Left && isActiveAndEnabled) isOn = !isOn;
         }
     }
 }
@@ -144,8 +137,6 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
-        public bool interactable = true;
         public bool blocksRaycasts = true;
     }
 }
