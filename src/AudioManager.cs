@@ -57,12 +57,8 @@ public class AudioManager : MonoBehaviour
 
     public void PlayAmbient(string trackName, float fadeDuration)
     {
-        AudioClip clip = null;
-        if (ambientLibrary != null)
-        {
-            clip = ambientLibrary.GetClipFromName(trackName);
-        }
-        if (clip == null && musicLibrary != null)
+        AudioClip clip = ambientLibrary.GetClipFromName(trackName);
+        if (clip == null)
         {
             clip = musicLibrary.GetClipFromName(trackName);
         }
