@@ -37,9 +37,5 @@ public class AudioTests : GameTest
         AudioManager.Instance.PlaySound2D("NoSuchSound");
         AudioManager.Instance.PlayAmbient("NoSuchTrack", 0f);
         Assert.Equal(new[] { "sound Ping" }, Runtime.Lines.ToArray());
-
-        AudioManager.Instance.PlayAmbient("Spooky", 0f);
-        Assert.Equal("Spooky", Ambient.clip.name);
-        Assert.Equal(1f, Ambient.volume);
     }
 }

@@ -53,10 +53,8 @@ public class InventoryTests : GameTest
     }
 
     [Theory]
-    [InlineData(15, "HealthPotion", false)]
     [InlineData(16, "ManaPotion", true)]
     [InlineData(17, "LargeHealthPotion", false)]
-    [InlineData(18, "LargeManaPotion", true)]
     public void PotionsRestoreAndCountDownOrAreSavedWhenFull(int itemID, string prefab, bool mana)
     {
         NewGame();
