@@ -2,6 +2,7 @@
  * The doors and puzzles block: one corridor (or room) for each kind of door, each running east
  * from the hall with its door near the end. Letters in the wall rows are things set in the
  * wall's south face (gem sockets, levers, the hidden button); the door's legend places them.
+ * A guard with IQ waits behind the main door and opens it when the hero comes near.
  * Nothing in the game moves boulders, so they lie where the level puts them: Door1's boulder
  * beside its plate, Door3's on plates 1 and 2 with the third beside plate 1; both doors stay
  * shut until a boulder is put on the empty plate.
@@ -17,7 +18,7 @@ public static partial class DungeonScene
         {
             "#.#########",
             "#.#########",
-            "#...M..####", // DoorMain
+            "#...M.I####", // DoorMain and a guard that opens it
             "#.#########",
             "#...H..####", // DoorHaste
             "#.#########",
@@ -83,6 +84,14 @@ public static partial class DungeonScene
                 // away from the doorway's middle.
                 (main.doorTransformLeft, main.doorTransformRight) = (DoorsLeaf(root, "Left", 1f, 270f), DoorsLeaf(root, "Right", -1f, 90f));
                 (main.DoorCollider, main.DoorOpen, main.DoorClose) = (DoorsBlock(root), Make.Clip("DoorOpen"), Make.Clip("DoorClose"));
+                // On Ignore Raycast, so that an enemy's look ahead passes the door's triggers.
+                root.layer = 2;
+                break;
+            case 'I':
+                // It wakes when the hero steps from the hall towards the door, moves on before the
+                // door it opened shuts again, and has no loot.
+                var guard = Enemy("Guard", p, new GameObject[3]);
+                (guard.IQ, guard.awakeDistance, guard.EnemyDamage, guard.delayBetweenMove) = (true, 17f, 3f, 1f);
                 break;
             case 'H':
                 root = DoorsRoot("DoorHaste", p, -Make.Tile, Make.Tile);

@@ -26,7 +26,7 @@ public static partial class DungeonScene
             "#.####g###########", // sign in the wall
             "#.T.sx.###########", // text, secret, XP
             "#.####t###########", // torch in the wall
-            "#..rqiofy#########", // red and blue potion, ring, orb, charm, key
+            "#..rqiofy567######", // red and blue potion, ring, orb, charm, key; haste, rage and mystic potion
             W,
             "#.w.c.....########", // cat trigger, cat
             W,
@@ -53,6 +53,8 @@ public static partial class DungeonScene
         superPotionLoot = WorldItemType(19, "SuperPotion", 6, 10, 10, true);
         blobLoot = WorldItemType(59, "Blob", 4, 3, 0, true);
         mysticPotionLoot = WorldItemType(141, "MysticPotion", 0, 0, 0, true);
+        WorldItemType(139, "HastePotion", 0, 0, 0, true);
+        WorldItemType(140, "RagePotion", 0, 0, 0, true);
         WorldItemType(120, "SphereScroll", 0, 0, 0, false);
         WorldItemType(143, "CraterScroll", 0, 0, 0, false);
         WorldItemType(144, "TeleportSphere", 0, 0, 0, false);
@@ -111,13 +113,16 @@ public static partial class DungeonScene
                 break;
             case 'T': Make.Add<TextTrigger>(Make.Trigger("TextTrigger", Level, p)).heroText = "A cold draught blows from the east"; break;
             case 's': Make.Add<SecretTrigger>(Make.Trigger("SecretTrigger", Level, p)).heroText = "You found a secret place!"; break;
-            case 'x': Make.Add<XPTrigger>(Make.Trigger("XPTrigger", Level, p)); break;
+            case 'x': Make.Add<XPTrigger>(Make.Trigger("XPTrigger", Level, p)).HeroXP = 500; break;
             case 'r': Potion("RedPotion", p, Consumable.LootType.Red, 5f, 2f); break;
             case 'q': Potion("BluePotion", p, Consumable.LootType.Blue, 2f, 5f); break;
             case 'i': Thing<MagicItems>("HealthRing", p).Type = MagicItems.LootType.HealthRing; break;
             case 'o': Thing<MagicItems>("BlueOrb", p).Type = MagicItems.LootType.BlueOrb; break;
             case 'f': Thing<MagicItems>("RabbitsFoot", p).Type = MagicItems.LootType.RabbitsFoot; break;
             case 'y': Thing<Valuables>("CopperKey", p).Type = Valuables.LootType.CopperKey; break;
+            case '5': WorldItem("HastePotion", 139, p); break;
+            case '6': WorldItem("RagePotion", 140, p); break;
+            case '7': WorldItem("MysticPotion", 141, p); break;
             case 'w': Make.Add<CatTrigger>(Make.Trigger("CatTrigger", Level, p)); break;
             case 'c':
                 // On Ignore Raycast, so that the walls' rays pass the walking cat; its trigger covers

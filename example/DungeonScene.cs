@@ -324,11 +324,11 @@ public static partial class DungeonScene
         stats.manaText = Make.Text("ManaStat", stats.transform);
         stats.dmgText = Make.Text("DamageStat", stats.transform, "Damage 1");
         stats.armText = Make.Text("ArmorStat", stats.transform, "Armor 0");
-        stats.luckText = Make.Text("LuckStat", stats.transform);
-        stats.strengthText = Make.Text("StrengthStat", stats.transform);
-        stats.movesText = Make.Text("MovesStat", stats.transform);
-        stats.killsText = Make.Text("KillsStat", stats.transform);
-        stats.secretsText = Make.Text("SecretsStat", stats.transform);
+        stats.luckText = Make.Text("LuckStat", stats.transform, "Luck 0");
+        stats.strengthText = Make.Text("StrengthStat", stats.transform, "Strength 0");
+        stats.movesText = Make.Text("MovesStat", stats.transform, "Moves 0");
+        stats.killsText = Make.Text("KillsStat", stats.transform, "Enemies killed 0");
+        stats.secretsText = Make.Text("SecretsStat", stats.transform, "Secrets 0/23");
     }
 
     static void BuildInGameMenu(Transform panel)

@@ -55,25 +55,19 @@ public class DoorsTests : GameTest
     public void MainDoorOpensForTheHeroAndAnIqEnemyAndClosesAfterItsDelay()
     {
         NewGame();
+        var guard = Find("Guard").GetComponent<EnemyAI>();
+        guard.enabled = false;
         Beside("DoorMain", -1f, 0f, 90f);
         Do("wait 1.2");
         Assert.False(Shut("DoorMain"));
         Do("wait 3.5");
         Assert.True(Shut("DoorMain") && Said("sound DoorClose"));
 
-        PlaceHero(1f, Tile("DoorMain").z, 0f);
-        var enemy = Make.Obj("TestEnemy", null, Find("DoorMain").transform.position + new Vector3(4f, 0f, 0f));
-        enemy.tag = "Enemy";
-        Make.Box(enemy, Vector3.one);
-        var ai = enemy.AddComponent<EnemyAI>();
-        ai.enabled = false;
-        Do("wait 1.2");
-        Assert.True(Shut("DoorMain"));
-        ai.IQ = true;
-        enemy.transform.position += new Vector3(4f, 0f, 0f);
-        Do("wait 0.1");
-        enemy.transform.position -= new Vector3(4f, 0f, 0f);
-        Do("wait 1.2");
+        // One tile back, out of the door's reach, the hero wakes the guard behind the door, which
+        // comes to it and opens it.
+        Beside("DoorMain", -2f, 0f, 90f);
+        guard.enabled = true;
+        Do("wait 2");
         Assert.False(Shut("DoorMain"));
         NoErrors();
     }

@@ -114,7 +114,7 @@ public class WorldTests : GameTest
         Do("wait 2");
         Assert.Equal("Secrets 1/23", Text("SecretsStat"));
         Do("press UpArrow", "wait 0.5", "press LeftArrow", "wait 0.3", "press LeftArrow", "wait 0.3", "press UpArrow", "wait 0.5", "press UpArrow", "wait 0.5");
-        Assert.Equal(("XP/Next 20/100", "Secrets 1/23"), (Text("XPStat"), Text("SecretsStat"))); // once each
+        Assert.Equal(("XP/Next 510/600", "Secrets 1/23"), (Text("XPStat"), Text("SecretsStat"))); // once each
 
         WizText.Instance.wiz("Welcome, hero", 1f);
         DebugText.Instance.AddText("debug", 1f);

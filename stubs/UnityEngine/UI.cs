@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEvent and the UI components (Text, Image, RawImage, Toggle,
-// Button, CanvasGroup, Canvas). Nothing is drawn; a Text's new text is reported.
+// Button, CanvasGroup, Canvas). Nothing is drawn; a Text's new text and an Image's new sprite are
+// reported.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -77,7 +78,20 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         float fill = 1f;
-        public Sprite sprite;
+        Sprite picture;
+
+        public Sprite sprite
+        {
+            get { return picture; }
+            set
+            {
+                if (value == picture) return;
+                picture = value;
+                // As with a Text, a new picture while the scene plays is reported.
+                if (gameObject.activeInHierarchy && !gameObject.IsAsset && !Runtime.Building)
+                    Runtime.Say("image " + gameObject.name + ": " + (value == null ? "none" : value.name));
+            }
+        }
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
     }
 
