@@ -64,10 +64,14 @@ public class DoorsTests : GameTest
         Assert.True(Shut("DoorMain") && Said("sound DoorClose"));
 
         // One tile back, out of the door's reach, the hero wakes the guard behind the door, which
-        // comes to it and opens it.
+        // comes to it; without IQ it leaves the door shut, with IQ it opens it on its next try.
         Beside("DoorMain", -2f, 0f, 90f);
+        guard.IQ = false;
         guard.enabled = true;
         Do("wait 2");
+        Assert.True(Shut("DoorMain"));
+        guard.IQ = true;
+        for (int i = 0; i < 150 && Shut("DoorMain"); i++) Do("wait 0.1");
         Assert.False(Shut("DoorMain"));
         NoErrors();
     }
