@@ -28,9 +28,10 @@ public class Barrel : CollidableHero, ISaveable
             var obj = Instantiate(flashPrefab, new Vector3(transform.position.x, transform.position.y + lootOffset, transform.position.z), transform.rotation);
             Destroy(obj, .3f);
             yield return new WaitForSeconds(Delay);
-            if (Loot[3])
+            var loot = Loot.Length > 0 ? Loot[Random.Range(0, Loot.Length)] : null;
+            if (loot)
             {
-                Instantiate(Loot[Random.Range(0, Loot.Length)], new Vector3(transform.position.x, transform.position.y + lootOffset, transform.position.z), transform.rotation);
+                Instantiate(loot, new Vector3(transform.position.x, transform.position.y + lootOffset, transform.position.z), transform.rotation);
             }
             AudioManager.Instance.PlaySound2D("Ping");
         }

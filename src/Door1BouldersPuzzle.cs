@@ -62,11 +62,11 @@ public class Door1BouldersPuzzle : MonoBehaviour, ISaveable
 
     private IEnumerator OpenDoor()
     {
+        doorOpening = true;
         yield return new WaitForSeconds(delayBeforeOpen);
         DoorAudio.PlayOneShot(DoorOpen, 1f);
         timeStartLerp = Time.time;
         doorOpeningComplete = 0;
-        doorOpening = true;
 
         while (doorOpeningComplete < 1)
         {

@@ -85,13 +85,13 @@ public class Door3BouldersPuzzle : MonoBehaviour, ISaveable
 
     IEnumerator OpenDoor()
     {
+        doorOpening = true;
         yield return new WaitForSeconds(delayBeforeOpen);
         DoorAudio.PlayOneShot(DoorOpen);
 
         //Lerping the door
         timeStartLerp = Time.time;
         doorOpeningComplete = 0f;
-        doorOpening = true;
         // Progress is elapsed time over timeDuringOpening. With 0.5 seconds, after 0.25 seconds it
         // is 0.5 and the door is halfway up. Lerp clamps values above 1, so the last frame lands
         // exactly on openedPosition.

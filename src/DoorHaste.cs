@@ -60,13 +60,13 @@ public class DoorHaste : CollidableHero, ISaveable
 
     private IEnumerator OpenDoor()
     {
+        doorOpening = true;
         yield return new WaitForSeconds(delayBeforeOpen);
 
         DoorAudio.PlayOneShot(DoorOpen);
 
 	    timeStartLerp = Time.time;
         doorOpeningComplete = 0;
-        doorOpening = true;
 
         // Vector3.Lerp clamps its fraction to 0..1, so the last frame, whose fraction passes 1,
         // lands exactly on openedPosition. For example, with timeDuringOpening 0.5, after 0.25 s

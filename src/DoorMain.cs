@@ -77,13 +77,13 @@ public class DoorMain : CollidableHeroAndEnemy, ISaveable
 
     private IEnumerator OpenDoor()
     {
+        doorOpening = true;
         yield return new WaitForSeconds(delayBeforeOpen);
 
         DoorAudio.PlayOneShot(DoorOpen);
 
 	    timeStartLerp = Time.time;
         doorOpeningComplete = 0;
-        doorOpening = true;
 
         // Lerp clamps the fraction to 0..1, so the last frame lands exactly open. For example,
         // with timeDuringOpening 0.5, after 0.25 s both leaves are halfway, 0.75 units each.

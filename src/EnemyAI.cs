@@ -288,7 +288,9 @@ public class EnemyAI : MonoBehaviour, ISaveable
         RaycastHit hit;
         if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out hit, maxRangeAttackDistance)) {
             if(hit.transform.tag == "Hero") {
-                animator.SetTrigger("Attack");               
+                if(animator) {
+                    animator.SetTrigger("Attack");
+                }
                 Instantiate(projectilePrefab, projectilePoint.position, projectilePoint.rotation);
             }
         }
@@ -392,6 +394,9 @@ public class EnemyAI : MonoBehaviour, ISaveable
     public void HealEnemy(int health) {
         if(!enemyDead && currentHealth <= maxHealth) {
             currentHealth += health;
+            if(currentHealth > maxHealth) {
+                currentHealth = maxHealth;
+            }
             HeartAnim.SetTrigger("Heart");
         }
         
@@ -410,8 +415,9 @@ public class EnemyAI : MonoBehaviour, ISaveable
     }
 
     void CreateLoot() {
-        if(Loot[2]) {
-            Instantiate(Loot[UnityEngine.Random.Range(0, Loot.Length)], new Vector3(transform.position.x, 1, transform.position.z), transform.rotation);
+        GameObject loot = Loot.Length > 0 ? Loot[UnityEngine.Random.Range(0, Loot.Length)] : null;
+        if(loot) {
+            Instantiate(loot, new Vector3(transform.position.x, 1, transform.position.z), transform.rotation);
         }
     }
 

@@ -27,6 +27,7 @@ public class FireTrap : CollidableHeroAndEnemy{
 
     void OnDisable(){
         FireAnimator.Play("Fire", 0, 0f); 
+        TrapCollider.enabled = false;
     }
 
 

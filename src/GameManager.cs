@@ -130,7 +130,7 @@ public class GameManager : MonoBehaviour
     }
 
     void Update() {
-        if(Input.GetKeyDown(KeyCode.Space)) {
+        if(Application.isEditor && Input.GetKeyDown(KeyCode.Space)) {
             PlayerPrefs.DeleteAll();
         }
     }

@@ -1,7 +1,7 @@
 /*
- * Hurts whatever stands in the lava for as long as it stays: entry sets the Lava flag and starts a
- * damage loop, and exit clears the flag so the loop ends. The hero takes TrapDamage every 0.3 s
- * unless the inventory check for item 84 succeeds, in which case a fizz plays every second
+ * Hurts whatever stands in the lava for as long as it stays: entry starts a damage loop for the
+ * hero or that enemy, and exit stops it. The hero takes TrapDamage every 0.3 s unless the
+ * inventory check for item 84 succeeds, in which case a fizz plays every second
  * instead. Enemies take damage every 0.3 s, and fire enemies are healed by 3.
  */
 using System.Collections;
@@ -11,28 +11,30 @@ using UnityEngine;
 public class HatchLavaTrap : CollidableHeroAndEnemy{
     public float TrapDamage = 10;
     /// <summary>
-    /// One flag is shared by the hero and all enemies, so any exit clears it and ends every running
-    /// loop.
+    /// The hero's flag; each enemy in the lava has its own loop in enemiesInLava.
     /// </summary>
     private bool Lava;
     private bool keySuccess;
+    private Coroutine heroHurt;
+    private Dictionary<Collider, Coroutine> enemiesInLava = new Dictionary<Collider, Coroutine>();
 
 
     protected override void TriggerEnter(){
         Lava = true;
-        StartCoroutine(HeroHurt(TrapDamage));
+        heroHurt = StartCoroutine(HeroHurt(TrapDamage));
     }
 
     protected override void TriggerExit(){
         Lava = false;
+        StopCoroutine(heroHurt);
     }
 
     protected override void TriggerEnemyEnter(Collider t){
-        Lava = true;
-        StartCoroutine(EnemyHurt(TrapDamage, t));
+        enemiesInLava[t] = StartCoroutine(EnemyHurt(TrapDamage, t));
     } 
     protected override void TriggerEnemyExit(Collider t){
-        Lava = false;
+        StopCoroutine(enemiesInLava[t]);
+        enemiesInLava.Remove(t);
     }
 
 
@@ -58,7 +60,7 @@ public class HatchLavaTrap : CollidableHeroAndEnemy{
 
     IEnumerator EnemyHurt(float Damage, Collider t){
 
-        while(Lava){
+        while(t){
             yield return new WaitForSeconds(0.3f);
             if (t != null)
             {

@@ -1,7 +1,7 @@
 /*
  * Works like the hero-only hatch, but enemies also press the plate. Entry by either opens the
  * hatch and enables trapCollider if it is assigned. An enemy leaving closes the hatch at once,
- * while the hero leaving closes it only after 0.3 s through CloseHatch.
+ * while the hero leaving closes it only after 0.3 s through CloseHatch; an entry cancels that.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,7 @@ public class HatchTrapPressurePlate : CollidableHeroAndEnemy{
     public bool hatchIsOpen;
 
     protected override void TriggerEnter(){
+        StopCoroutine("CloseHatch");
         animator.Play("HatchOpen");
         HatchAudio.PlayOneShot(HatchOpen, 1f);
 		if (trapCollider)
@@ -27,6 +28,7 @@ public class HatchTrapPressurePlate : CollidableHeroAndEnemy{
     }
 
     protected override void TriggerEnemyEnter(Collider t){
+        StopCoroutine("CloseHatch");
         animator.Play("HatchOpen");
         HatchAudio.PlayOneShot(HatchOpen, 1f);
 		if (trapCollider)

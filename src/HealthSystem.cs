@@ -54,7 +54,7 @@ public class HealthSystem : MonoBehaviour, ISaveable
     void Start()
     {
         UpdateGraphics();
-        UpdateArmor(armorBase);
+        UpdateArmor(0);
 
         regenTimeleft = regenUpdateInterval;
         poisonTimeleft = poisonUpdateInterval;
@@ -255,7 +255,7 @@ public class HealthSystem : MonoBehaviour, ISaveable
         EasyFader.FadeOut(Color.red, 0.05f);
         yield return new WaitForSeconds(0.05f);
         
-        if (hitPoint < 1)
+        if (hitPoint < 1 && !HeroDead)
         {
             yield return StartCoroutine(HeroDied());
         }

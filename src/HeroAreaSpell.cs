@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class HeroAreaSpell : CollidableHeroAndEnemy
@@ -12,12 +13,14 @@ public class HeroAreaSpell : CollidableHeroAndEnemy
     float spawnTime;
     public string endSpellSound;
     bool Active;
+    Coroutine heroHurt;
+    Dictionary<Collider, Coroutine> enemiesHurt = new Dictionary<Collider, Coroutine>();
 
     [Header("Physics RayCast")]
     public float castDistance = 4f;
 
     public bool SlowSpell;
-    Collider x;
+    List<Collider> x = new List<Collider>();
 
     public bool fire;
     public bool poison;
@@ -67,8 +70,10 @@ public class HeroAreaSpell : CollidableHeroAndEnemy
 
         yield return new WaitForSeconds(TimeToLive);
         if(SlowSpell) {
-            if(x) {
-                x.GetComponent<EnemyAI>().Freeze = false;
+            foreach(Collider slowed in x) {
+                if(slowed) {
+                    slowed.GetComponent<EnemyAI>().Freeze = false;
+                }
             }
         }
         if(endSpellSound != "") {
@@ -79,29 +84,32 @@ public class HeroAreaSpell : CollidableHeroAndEnemy
 
     protected override void TriggerEnter() {
         Active = true;
-        StartCoroutine(HeroHurt(areaSpellDamage));
+        heroHurt = StartCoroutine(HeroHurt(areaSpellDamage));
     }
 
     protected override void TriggerExit() {
         Active = false;
+        StopCoroutine(heroHurt);
     }
 
     protected override void TriggerEnemyEnter(Collider t) {
-        Active = true;
         if(SlowSpell) {
             if(t) {
                 t.GetComponent<EnemyAI>().Freeze = true;
-                x = t;
+                x.Add(t);
             }
         }
         else {
-            StartCoroutine(EnemyHurt(areaSpellDamage, t));
+            enemiesHurt[t] = StartCoroutine(EnemyHurt(areaSpellDamage, t));
         }
         
     }
 
     protected override void TriggerEnemyExit(Collider t) {
-        Active = false;
+        if(enemiesHurt.TryGetValue(t, out Coroutine hurt)) {
+            StopCoroutine(hurt);
+            enemiesHurt.Remove(t);
+        }
     }
 
     IEnumerator HeroHurt(float Damage) {
@@ -113,7 +121,7 @@ public class HeroAreaSpell : CollidableHeroAndEnemy
     }
 
     IEnumerator EnemyHurt(float Damage, Collider t) {
-        while(Active) {
+        while(t) {
             if(t) {
                 if(t.GetComponent<EnemyAI>().fire && fire) {
                     t.GetComponent<EnemyAI>().HealEnemy(3);

@@ -505,6 +505,9 @@ using UnityEngine.UI;
         if (itemData.itemID >= 0) {
             InventorySlot inventorySlot = GetComponent<InventorySlot>();
             if (inventorySlot.isFull == true) {
+                if (magicSlot || armorSlot || helmetSlot || legSlot || feetSlot) {
+                    ChangeArmor(-currentItem.Armor);
+                }
                 Destroy(currentItem.gameObject);
                 currentItem = null;
                 isFull = false;
@@ -519,6 +522,7 @@ using UnityEngine.UI;
             }
 
             if (magicSlot) {
+                ChangeArmor(currentItem.Armor);
                 Sprite itemSprite = currentItem.GetComponent<Image>().sprite;
                 ChangeLeftHandSprite.Instance.ChangeActionSprite(itemSprite); // Change Left Hand
                 currentItem.inMagicSlot = true;

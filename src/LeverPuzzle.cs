@@ -68,10 +68,10 @@ public class LeverPuzzle : MonoBehaviour, ISaveable
         cam = Camera.main;
 
         // wallMoved is only true here if LoadState ran before Start; the wall is then placed at
-        // the end x and z, with y set to -4.
+        // its end position.
         if (wallMoved)
         {
-            wallTransform.transform.localPosition = new Vector3(endPosition.x, -4f, endPosition.z);
+            wallTransform.transform.localPosition = endPosition;
         }
     }
 

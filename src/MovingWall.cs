@@ -44,11 +44,10 @@ public class MovingWall : MonoBehaviour, ISaveable
         HiddenButtonRenderer = HiddenButtonWall.GetComponent<Renderer>();
         cam = Camera.main;
 
-        // This applies only if LoadState has set wallMoved before Start runs. Here y is fixed at
-        // -4 rather than taken from endPosition.
+        // This applies only if LoadState has set wallMoved before Start runs.
         if (wallMoved == true) //revert moving wall to final position
         {
-            wallTransform.transform.localPosition = new Vector3(endPosition.x, -4, endPosition.z);
+            wallTransform.transform.localPosition = endPosition;
         }
     }
 

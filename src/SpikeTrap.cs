@@ -50,12 +50,10 @@ public class SpikeTrap : CollidableHeroAndEnemy{
     {
 
             
-        // A null collider skips both the wait and the damage; a non-null one is hurt 0.3 s later
-        // even if it has left by then.
+        // The collider is hurt 0.3 s later even if it has left by then, unless it was destroyed.
+        yield return new WaitForSeconds(0.3f);
         if (t != null)
         {
-            yield return new WaitForSeconds(0.3f);
-
             t.GetComponent<EnemyAI>().TakeDamage(( int ) TrapDamage);
         }
         

@@ -2,6 +2,7 @@
  * Doors and puzzles (job 21): each door or wall of the Doors block opens on what its code asks
  * for and stays shut otherwise, closes where its code says, and gives XP where its code does.
  */
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,18 @@ public class DoorsTests : GameTest
     }
 
     static bool Shut(string door) => Find(door + "Collider").activeSelf;
+
+    static int Opened() => Runtime.Lines.Count(l => l == "sound DoorOpen");
+
+    static string XP() => Find("XPStat").GetComponent<UnityEngine.UI.Text>().text;
+
+    // Steps onto the tile west of a walk-up door, off it and back on, all within its delay.
+    static void StepOnTwice(string door)
+    {
+        Beside(door, -1f, 0f, 90f);
+        Beside(door, -2f, 0f, 90f);
+        Beside(door, -1f, 0f, 90f);
+    }
 
     static bool InBackpack(int id)
     {
@@ -57,9 +70,10 @@ public class DoorsTests : GameTest
         NewGame();
         var guard = Find("Guard").GetComponent<EnemyAI>();
         guard.enabled = false;
-        Beside("DoorMain", -1f, 0f, 90f);
+        StepOnTwice("DoorMain");
         Do("wait 1.2");
         Assert.False(Shut("DoorMain"));
+        Assert.Equal(1, Opened());
         Do("wait 3.5");
         Assert.True(Shut("DoorMain") && Said("sound DoorClose"));
 
@@ -82,11 +96,13 @@ public class DoorsTests : GameTest
     public void WalkUpDoorsOpenForTheHeroAndCloseWhereTheirCodeSays(string door, bool closes)
     {
         NewGame();
+        Find("Guard").GetComponent<EnemyAI>().enabled = false; // it would open DoorMain
         Do("wait 2");
         Assert.True(Shut(door));
-        Beside(door, -1f, 0f, 90f);
+        StepOnTwice(door);
         Do("wait 1.2");
         Assert.False(Shut(door));
+        Assert.Equal(1, Opened());
         Do("wait 3.5");
         Assert.Equal(closes, Shut(door));
         NoErrors();
@@ -187,30 +203,45 @@ public class DoorsTests : GameTest
         Do("wait 2");
         Assert.True(Shut("Door1Boulders") && Shut("Door3Boulders"));
 
+        // Each boulder leaves its plate and comes back within the door's delay: one opening.
         GameObject boulder = Find("Door1Boulder");
+        boulder.transform.position = Find("Door1Plate").transform.position;
+        Do("wait 0.1");
+        boulder.transform.position += new Vector3(-4f, 0f, 0f);
+        Do("wait 0.1");
         boulder.transform.position = Find("Door1Plate").transform.position;
         Do("wait 1.2");
         Assert.False(Shut("Door1Boulders"));
+        Assert.Equal("XP/Next 10/100", XP());
         boulder.transform.position += new Vector3(-4f, 0f, 0f);
         Do("wait 0.5");
         Assert.True(Shut("Door1Boulders"));
 
-        Find("Door3Boulder3").transform.position = Find("Door3Plate3").transform.position;
+        Transform third = Find("Door3Boulder3").transform;
+        Vector3 off = third.position;
+        third.position = Find("Door3Plate3").transform.position;
+        Do("wait 0.1");
+        third.position = off;
+        Do("wait 0.1");
+        third.position = Find("Door3Plate3").transform.position;
         Do("wait 1.2");
         Assert.False(Shut("Door3Boulders"));
         Find("Door3Boulder2").transform.position += new Vector3(0f, 0f, 4f);
         Do("wait 0.5");
-        Assert.True(Shut("Door3Boulders") && Said("text XPStat: XP/Next 20/100"));
+        Assert.True(Shut("Door3Boulders"));
+        Assert.Equal("XP/Next 20/100", XP());
         NoErrors();
     }
 
     [Fact]
     public void ButtonLowersTheWallAndTheSwitchTurnsTheTrapOff()
     {
+        // A wall that moves 3 units, in the new game and in the scene that Load game builds.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Find("MovingWall").GetComponent<MovingWall>().distanceToMove = 3f;
         NewGame();
         ClickInWall("MovingWallButton");
         Do("wait 4.5");
-        Assert.Equal(-2f, Find("MovingWallBlock").transform.position.y, 2);
+        Assert.Equal(-1f, Find("MovingWallBlock").transform.position.y, 2);
 
         Beside("ElectricPuzzleTrap", 0f, 0f, 90f);
         Assert.True(Said("sound Buzz"));
@@ -218,7 +249,7 @@ public class DoorsTests : GameTest
         Assert.False(Find("ElectricPuzzleTrap").activeSelf);
         Do("press Escape", "click SaveGame", "wait 1.2", "press Escape", "click LoadGame", "wait 3");
         Assert.False(Find("ElectricPuzzleTrap").activeSelf);
-        Assert.Equal(-2f, Find("MovingWallBlock").transform.position.y, 2);
+        Assert.Equal(-1f, Find("MovingWallBlock").transform.position.y, 2);
         NoErrors();
     }
 }

@@ -163,11 +163,12 @@ public class FightTests : GameTest
     {
         NewGame();
         EnemyAI imp = Enemy("FireImp");
+        imp.currentHealth = 20;
         Before('e', 3f);
         Cast(scroll, spell, "wait 1.5");
-        Assert.Equal(heals, imp.currentHealth > 30);
+        Assert.Equal(heals, imp.currentHealth > 20);
         Assert.Equal(heals, Said("anim FireImpHeart Heart"));
-        Assert.Equal(!heals, imp.currentHealth < 30);
+        Assert.Equal(!heals, imp.currentHealth < 20);
         NoErrors();
     }
 
@@ -176,6 +177,7 @@ public class FightTests : GameTest
     {
         NewGame();
         EnemyAI spider = Enemy("Spider");
+        spider.Loot = new[] { spider.Loot[0] };
         var (kx, kz) = T('k');
         PlaceHero(1f, kz, 90f);
         Do("wait 2");
@@ -201,6 +203,31 @@ public class FightTests : GameTest
         Do("wait 7");
         Assert.True(Said("sound Arrow"));
         Assert.True(Hero_.hitPoint < hp);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AreaSpellsHoldAndHurtEachEnemyInThemOnItsOwn()
+    {
+        NewGame();
+        GameManager.Instance.godMode = true;
+        EnemyAI spider = Enemy("Spider"), archer = Enemy("Archer");
+        Vector3 archerPlace = archer.transform.position;
+        archer.transform.position = spider.transform.position;
+        Before('k');
+        Cast(131, 13, "wait 5.5");
+        Assert.False(spider.Freeze || archer.Freeze);
+
+        Equip('o', "MagicSlot");
+        archer.transform.position = spider.transform.position;
+        Before('k');
+        Do("click MagicHand", "wait 1");
+        archer.transform.position = archerPlace;
+        Do("wait 0.1");
+        int health = spider.currentHealth;
+        Do("wait 1.5");
+        Assert.True(spider.currentHealth < health);
+        GameManager.Instance.godMode = false;
         NoErrors();
     }
 

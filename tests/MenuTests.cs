@@ -23,7 +23,7 @@ public class MenuTests : GameTest
 
         NewGame();
         Assert.False(Find("ArrowsPad").activeSelf);
-        Do("press Escape", "click MainMenuButton", "wait 1.5");
+        Do("press Space", "press Escape", "click MainMenuButton", "wait 1.5");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.False(IsOn("AmbientToggle"));
         Assert.True(IsOn("HeadBobToggle") && IsOn("ArrowsToggle") && IsOn("WinSmallToggle"));

@@ -111,9 +111,11 @@ public class TrapsTests : GameTest
     public void FireAndAirEnemiesAreHealedByTheirElement(string trap, bool fire, bool air, bool healed)
     {
         EnemyAI enemy = Enemy(trap, fire, air, iq: true);
-        Do("wait 3.5");
-        Assert.Equal(healed, enemy.currentHealth > enemy.maxHealth);
-        Assert.NotEqual(enemy.maxHealth, enemy.currentHealth);
+        Do("wait 0.1");
+        enemy.currentHealth = 50;
+        Do("wait 3.4");
+        Assert.Equal(healed, enemy.currentHealth > 50);
+        Assert.NotEqual(50, enemy.currentHealth);
         NoErrors();
     }
 
@@ -143,6 +145,20 @@ public class TrapsTests : GameTest
         Do("wait 2");
         Assert.Equal(safe, Health == 20f);
         Assert.Equal(safe, Said("sound Fizz"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void SteppingOffTheLavaAndBackHurtsOnceATickAndKeepsTheHatchOpen()
+    {
+        StandOn("HatchTrapPressurePlate");
+        Do("wait 0.5");
+        PlaceHero(At("HatchTrapPressurePlate").x / 4f - 1f, At("HatchTrapPressurePlate").z / 4f);
+        StandOn("HatchTrapPressurePlate");
+        float health = Health;
+        Do("wait 1.5");
+        Assert.InRange(health - Health, 8f, 10f);
+        Assert.True(Find("HatchTrapPressurePlate").GetComponent<HatchTrapPressurePlate>().hatchIsOpen);
         NoErrors();
     }
 

@@ -23,6 +23,11 @@ public class WorldTests : GameTest
     public void ChestBarrelAndCrateOpenOnceAndDropLootThatCanBeTaken()
     {
         NewGame();
+        // Loot lists shorter than the scene's four still give loot.
+        var barrel = Find("Barrel").GetComponent<Barrel>();
+        barrel.Loot = new[] { barrel.Loot[1] };
+        var crate = Find("Crate").GetComponent<Crate>();
+        crate.Loot = new[] { crate.Loot[0], crate.Loot[1] };
         Stand("Chest", -1);
         Do("wait 1", "click");
         Assert.True(Said("anim Chest Open") && Said("sound ChestOpen") && Said("sound Ping"));

@@ -15,6 +15,8 @@ namespace UnityEngine
         // The folder for saves and PlayerPrefs; the host or a test may point it elsewhere.
         public static string persistentDataPath { get { return dataFolder; } set { dataFolder = value; } }
         public static bool quitRequested { get; private set; }
+        // The stand-in plays the built game, never the editor.
+        public static bool isEditor { get { return false; } }
 
         public static void Quit()
         {

@@ -225,9 +225,13 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name); return null; }
             object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
             var routine = m.Invoke(this, args) as IEnumerator;
-            return routine == null ? null : Runtime.StartCoroutine(this, routine);
+            Coroutine c = routine == null ? null : Runtime.StartCoroutine(this, routine);
+            if (c != null) c.methodName = methodName;
+            return c;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) Runtime.Stop(routine); }
+        // Stops every coroutine of this behaviour started by that method name.
+        public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) Runtime.Stop(c); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) Runtime.Stop(c); }
 
         public static void print(object message) { Debug.Log(message); }
@@ -238,6 +242,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
+        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double resumeTime;
         internal int yieldFrame;
