@@ -41,7 +41,7 @@ public class EnemyProjectile : MonoBehaviour
 
     private void OnTriggerEnter(Collider t) {
 
-        if(t.CompareTag("Hero") || t.CompareTag("Obsticle") || t.CompareTag("Wall")) {
+        if(t.CompareTag("Hero") || t.CompareTag("Obsticle") || t.CompareTag("Wall") || t.CompareTag("Enemy")) {
             AudioManager.Instance.PlaySound2D(impactSound);
 
             if(t.CompareTag("Hero")) {
