@@ -124,27 +124,27 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
     {
         if (eventData.button == PointerEventData.InputButton.Left)
         {
-            InventorySlot itemSlos = transform.parent.GetComponent<InventorySlot>();
+            InventorySlot itemSlot = transform.parent.GetComponent<InventorySlot>();
             if (!eventData.dragging)
             {
                 if (equipType == 0)
                 {                    
-                    InventoryManager.Instance.UseItem(itemSlos.currentItem, Health, 0);
+                    InventoryManager.Instance.UseItem(itemSlot.currentItem, Health, 0);
                 }
-                if (equipType == 3)
-                    InventoryManager.Instance.UseItem(itemSlos.currentItem, Mana, 0);
+                if (equipType == InventoryManager.ItemEquipType.Magic)
+                    InventoryManager.Instance.UseItem(itemSlot.currentItem, Mana, 0);
 
                 if (equipType == 4)
-                    InventoryManager.Instance.UseItem(itemSlos.currentItem, Health, 0);
+                    InventoryManager.Instance.UseItem(itemSlot.currentItem, Health, 0);
 
                 if (equipType == 5)
-                    InventoryManager.Instance.UseItem(itemSlos.currentItem, Mana, 0);
+                    InventoryManager.Instance.UseItem(itemSlot.currentItem, Mana, 0);
 
                 if (equipType == 6)
-                    InventoryManager.Instance.UseItem(itemSlos.currentItem, Health, Mana);
+                    InventoryManager.Instance.UseItem(itemSlot.currentItem, Health, Mana);
 
                 if (equipType == 10)
-                    InventoryManager.Instance.UseItem(itemSlos.currentItem, 0, 0);
+                    InventoryManager.Instance.UseItem(itemSlot.currentItem, 0, 0);
             }
         }
     }

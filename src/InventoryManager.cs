@@ -14,8 +14,8 @@ public class InventoryManager : MonoBehaviour, ISaveable
         public const int Weapon = 1;
         public const int Armor = 2;
         public const int Magic = 3;
-        public const int Kapoor = 7;
-        public const int Burrta = 8;
+        public const int Helmet = 7;
+        public const int Leg = 8;
         public const int Boot = 9;
     }
 
@@ -263,7 +263,7 @@ public class InventoryManager : MonoBehaviour, ISaveable
 
     public void DropItem(InventoryItem item)
     {
-        if (item.equipType == 1) //swords
+        if (item.equipType == ItemEquipType.Weapon) //swords
             AudioManager.Instance.PlaySound2D("DropMetal");
         else
             AudioManager.Instance.PlaySound2D("DropItem");
@@ -1099,12 +1099,12 @@ public class InventoryManager : MonoBehaviour, ISaveable
                     }
                     break;
 
-                case 1:
-                case 2:
-                case 3:
-                case 7:
-                case 8:
-                case 9:
+                case ItemEquipType.Weapon:
+                case ItemEquipType.Armor:
+                case ItemEquipType.Magic:
+                case ItemEquipType.Helmet:
+                case ItemEquipType.Leg:
+                case ItemEquipType.Boot:
                     break;
                 
                  default:

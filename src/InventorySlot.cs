@@ -99,7 +99,7 @@ using UnityEngine.UI;
                         ChangeLeftHandSprite.Instance.ChangeActionSprite(itemSprite); // Change Left Hand
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
-                    // Argor -> Argor !!! !!! !!!
+                    // Armor -> Armor !!! !!! !!!
                     else if (armorSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Armor && from.currentItem.equipType == InventoryManager.ItemEquipType.Armor) {
                         var previousItem = currentItem;
                         currentItem = inventoryItem;
@@ -131,8 +131,8 @@ using UnityEngine.UI;
                         ChangeMagic((from.currentItem.Mana - inventoryItem.Mana));
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
-                    // Kapoor -> Kapoor !!! !!! !!!
-                    else if (helmetSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Kapoor && from.currentItem.equipType == InventoryManager.ItemEquipType.Kapoor) {
+                    // Helmet -> Helmet !!! !!! !!!
+                    else if (helmetSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Helmet && from.currentItem.equipType == InventoryManager.ItemEquipType.Helmet) {
                         var previousItem = currentItem;
                         currentItem = inventoryItem;
                         from.currentItem = previousItem;
@@ -147,7 +147,7 @@ using UnityEngine.UI;
                         ChangeMagic((inventoryItem.Mana - from.currentItem.Mana));
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
-                    else if (!helmetSlot && currentItem.equipType == InventoryManager.ItemEquipType.Kapoor && inventoryItem.equipType == InventoryManager.ItemEquipType.Kapoor && inventoryItem.inHelmetSlot == true) {
+                    else if (!helmetSlot && currentItem.equipType == InventoryManager.ItemEquipType.Helmet && inventoryItem.equipType == InventoryManager.ItemEquipType.Helmet && inventoryItem.inHelmetSlot == true) {
                         var previousItem = currentItem;
                         currentItem = inventoryItem;
                         from.currentItem = previousItem;
@@ -164,8 +164,8 @@ using UnityEngine.UI;
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
  
-                    // Burrta -> Burrta !!! !!! !!!
-                    else if (legSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Burrta && from.currentItem.equipType == InventoryManager.ItemEquipType.Burrta) {
+                    // Leg -> Leg !!! !!! !!!
+                    else if (legSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Leg && from.currentItem.equipType == InventoryManager.ItemEquipType.Leg) {
                         var previousItem = currentItem;
                         currentItem = inventoryItem;
                         from.currentItem = previousItem;
@@ -180,7 +180,7 @@ using UnityEngine.UI;
                         ChangeMagic((inventoryItem.Mana - from.currentItem.Mana));
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
-                    else if (!legSlot && currentItem.equipType == InventoryManager.ItemEquipType.Burrta && inventoryItem.equipType == InventoryManager.ItemEquipType.Burrta && inventoryItem.inLegSlot == true) {
+                    else if (!legSlot && currentItem.equipType == InventoryManager.ItemEquipType.Leg && inventoryItem.equipType == InventoryManager.ItemEquipType.Leg && inventoryItem.inLegSlot == true) {
                         var previousItem = currentItem;
                         currentItem = inventoryItem;
                         from.currentItem = previousItem;
@@ -351,7 +351,7 @@ using UnityEngine.UI;
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
                      // Helmet
-                    else if (helmetSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Kapoor) {
+                    else if (helmetSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Helmet) {
                         from.isFull = false;
                         from.currentItem = null;
                         isFull = true;
@@ -384,7 +384,7 @@ using UnityEngine.UI;
                         AudioManager.Instance.PlaySound2D("DropItem");
                     }
                     // Leg
-                    else if (legSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Burrta) {
+                    else if (legSlot && inventoryItem.equipType == InventoryManager.ItemEquipType.Leg) {
                         from.isFull = false;
                         from.currentItem = null;
                         isFull = true;
