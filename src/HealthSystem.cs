@@ -226,7 +226,7 @@ public class HealthSystem : MonoBehaviour, ISaveable
     public void UpdateStrength(int Strength)
     {
         strengthTotal += Strength;
-        InventoryStats.Instance.Strengt("Strength " + strengthTotal.ToString());
+        InventoryStats.Instance.Strength("Strength " + strengthTotal.ToString());
     }
 
     public void UpdateMoves(int Moves)

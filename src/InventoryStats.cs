@@ -48,7 +48,7 @@ public class InventoryStats : MonoBehaviour {
         luckText.text = textString;
     }
 
-    public void Strengt(string textString) {
+    public void Strength(string textString) {
         strengthText.text = textString;
     }
 

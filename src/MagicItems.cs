@@ -18,14 +18,13 @@ public class MagicItems : Clickable, ISaveable
     private bool collected;
     public enum LootType { HealthRing, ManaRing, PurpleRing, Scroll, BlueOrb, RedOrb, PurpleOrb, OwlRing, SpellBook, RabbitsFoot, FourLeafClover, HorseShoe, YellowOrb, YellowRing }
     /// <summary>
-    /// These constants mirror the enum ordinals, from HealthRing 0 to YellowRing 13; BlurOrb holds
-    /// the BlueOrb position 4.
+    /// These constants mirror the enum ordinals, from HealthRing 0 to YellowRing 13.
     /// </summary>
     public const int HealthRing = 0;
     public const int ManaRing = 1;
     public const int PurpleRing = 2;
     public const int Scroll = 3;
-    public const int BlurOrb = 4;
+    public const int BlueOrb = 4;
     public const int RedOrb = 5;
     public const int PurpleOrb = 6;
     public const int OwlRing = 7;
