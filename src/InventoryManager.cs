@@ -700,7 +700,7 @@ public class InventoryManager : MonoBehaviour, ISaveable
 
                         case 120: //spherescroll teleport to pyramid
                             AudioManager.Instance.PlaySound2D("DM-Teleport");
-                            Pyramid1.Instance.test();
+                            Pyramid1.Instance.TeleportToOtherPyramid();
                             break;
 
                         case 139: //haste time play
@@ -752,7 +752,7 @@ public class InventoryManager : MonoBehaviour, ISaveable
 
                         case 143: //craterscroll teleport toe pyramid                     
                             AudioManager.Instance.PlaySound2D("DM-Teleport");
-                            Pyramid2.Instance.test();
+                            Pyramid2.Instance.TeleportToOtherPyramid();
                             break;
 
                         case 151: //note 2

@@ -1,5 +1,5 @@
 /*
- * Teleports the hero to a pyramid tagged Pyramid2. test() finds every such object and, for each
+ * Teleports the hero to a pyramid tagged Pyramid2. TeleportToOtherPyramid() finds every such object and, for each
  * one with an enabled collider, starts Teleport. Teleport locks the grid controller for Delay
  * seconds, moves the hero to the target's x and z at height 2, unlocks the controller and checks
  * the map tile again.
@@ -24,7 +24,7 @@ public class Pyramid1 : MonoBehaviour
 
     void Start () => Hero = GameObject.FindWithTag("Hero").transform;
     
-    public void test()
+    public void TeleportToOtherPyramid()
     {
         // Every call overwrites any Targets assigned in the inspector.
         Targets = GameObject.FindGameObjectsWithTag("Pyramid2");

@@ -1,5 +1,5 @@
 /*
- * Works the same way in the other direction. test() sends the hero to objects tagged Pyramid1
+ * Works the same way in the other direction. TeleportToOtherPyramid() sends the hero to objects tagged Pyramid1
  * whose collider is enabled: it locks the grid controller for Delay seconds, places the hero at
  * the target's x and z at height 2, then unlocks the controller and checks the map tile again.
  */
@@ -23,7 +23,7 @@ public class Pyramid2 : MonoBehaviour
     void Start () => Hero = GameObject.FindWithTag("Hero").transform;
     
 
-    public void test()
+    public void TeleportToOtherPyramid()
     {
         Targets = GameObject.FindGameObjectsWithTag("Pyramid1");
         
