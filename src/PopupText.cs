@@ -23,8 +23,8 @@ public class PopupText : MonoBehaviour
 
     private void Start()
     {
-        RuntimeAnimatorController clip = animator.runtimeAnimatorController;
-        animLength = clip.animationClips[0].length;
+        RuntimeAnimatorController controller = animator.runtimeAnimatorController;
+        animLength = controller.animationClips[0].length;
     }
 
     public void Popup(string textString)

@@ -21,9 +21,8 @@ public class Spinner : CollidableHero
         GridCrawlerController.Instance.SetLocked();
         AudioManager.Instance.PlaySound2D("Spin");
         Hero.transform.position = transform.position;
-        var rot = Hero.transform.rotation.eulerAngles;
-        var rot1 = Hero.transform.rotation.eulerAngles + new Vector3(0, 180, 0);
-        Hero.transform.eulerAngles = rot1;
+        var newRot = Hero.transform.rotation.eulerAngles + new Vector3(0, 180, 0);
+        Hero.transform.eulerAngles = newRot;
         GridCrawlerController.Instance.SetIdle();
         GridCrawlerController.Instance.CheckMapTile();
         CardinalPoints.Instance.NewDirection(Hero);

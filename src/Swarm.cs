@@ -51,10 +51,10 @@ public class Swarm : MonoBehaviour
                 yield return new WaitForSeconds(Random.Range(0f, Delay));
             }
 
-            GameObject Entity = Instantiate(SwarmPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject Entity = Instantiate(SwarmPrefab, Vector3.zero, Quaternion.identity);
             Entity.transform.parent = gameObject.transform;
             // An identity local rotation makes the entity share the parent's orientation.
-            Entity.transform.localRotation = new Quaternion(0, 0, 0, 1);
+            Entity.transform.localRotation = Quaternion.identity;
             StartCoroutine(RandomFlying(Entity));
         }
         yield return null;

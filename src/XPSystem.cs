@@ -108,13 +108,11 @@ public class XPSystem : MonoBehaviour, ISaveable
 
     public void UpdateXPBar(double Curr, double Max)
     {
-        double ratio = Curr / Max;
         InventoryStats.Instance.XP("XP/Next " + Curr.ToString("0") + "/" + Max.ToString("0"));
     }
 
     public void UpdateLevelBar(double Curr, double Max)
     {
-        double ratio = Curr / Max;
         InventoryStats.Instance.Level("Level " + Curr.ToString("0"));
     }
 
