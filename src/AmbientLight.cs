@@ -27,14 +27,14 @@ public class AmbientLight : MonoBehaviour
 
     IEnumerator LightsOff(float time)
     {
-        float timePassed = Time.time;
+        float timeStartLerp = Time.time;
         float progress = 0;
         while (progress < 1)
         {
-            float fractionComplete = Time.time - timePassed;
+            float timeSinceStarted = Time.time - timeStartLerp;
             // progress is elapsed time divided by the fade time; 0.05 seconds into a 0.1 second
             // fade gives 0.5, halfway. Color.Lerp clamps the last step, which can pass 1.
-            progress = fractionComplete / time;
+            progress = timeSinceStarted / time;
             Power = Color.Lerp(Bright, Dark, progress);
             RenderSettings.ambientLight = Power;
             yield return null;
@@ -42,12 +42,12 @@ public class AmbientLight : MonoBehaviour
     }
     IEnumerator LightsOn(float time)
     {
-        float timePassed = Time.time;
+        float timeStartLerp = Time.time;
         float progress = 0;
         while (progress < 1)
         {
-            float fractionComplete = Time.time - timePassed;
-            progress = fractionComplete / time;
+            float timeSinceStarted = Time.time - timeStartLerp;
+            progress = timeSinceStarted / time;
             Power = Color.Lerp(Dark, Bright, progress);
             RenderSettings.ambientLight = Power;
             yield return null;

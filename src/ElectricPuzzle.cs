@@ -45,12 +45,12 @@ public class ElectricPuzzle : MonoBehaviour, ISaveable
 
     public virtual object SaveState()
     {
-        ClickTrapData movingWallData = new ClickTrapData
+        ClickTrapData trapData = new ClickTrapData
         {
             trapActive = trapActive
         };
 
-        return movingWallData;
+        return trapData;
     }
 
 
@@ -58,9 +58,9 @@ public class ElectricPuzzle : MonoBehaviour, ISaveable
     {
         // The cast expects the ClickTrapData that SaveState returned; any other object throws
         // InvalidCastException.
-        var movingWallData = (ClickTrapData)state;
+        var trapData = (ClickTrapData)state;
 
-        trapActive = movingWallData.trapActive;
+        trapActive = trapData.trapActive;
         ActivateTrap(trapActive);
     }
 

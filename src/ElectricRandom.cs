@@ -10,7 +10,7 @@ public class ElectricRandom : CollidableHeroAndEnemy {
     public float updateInterval = 2f;
 
     private float timeleft;
-    private bool x;
+    private bool electricOff;
 
     void Start()
     {
@@ -23,17 +23,17 @@ public class ElectricRandom : CollidableHeroAndEnemy {
 
         if (timeleft <= 0.0)
         {
-            // x starts false, so the first toggle deactivates Electric and the later ones
+            // electricOff starts false, so the first toggle deactivates Electric and the later ones
             // alternate.
-            if (x == true)
+            if (electricOff == true)
             {
                 Electric.SetActive(true);
-                x = false;
+                electricOff = false;
             }
-            else if(x == false)
+            else if(electricOff == false)
             {
                 Electric.SetActive(false);
-                x = true;
+                electricOff = true;
             }
 
 
