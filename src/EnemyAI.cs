@@ -23,7 +23,7 @@ public class EnemyAI : MonoBehaviour, ISaveable
     public bool IQ;
     public bool Shake;
 
-    public bool enemyHealthBar {get; private set;}
+    public bool showHealthBar {get; private set;}
 
     [Header("Enemy Health Damage XP")]
     public int maxHealth = 100;
@@ -116,14 +116,14 @@ public class EnemyAI : MonoBehaviour, ISaveable
                 StartCoroutine("Chase");
             }
 
-            enemyHealthBar = false;
+            showHealthBar = false;
         }
 
         if(heroDistance <= areaAttackDistance) {
             if(!areaAttack && !Moving) {
                 StartCoroutine("EnemyAreaAttack");
             }
-            enemyHealthBar = true;
+            showHealthBar = true;
         }
         
 
@@ -134,7 +134,7 @@ public class EnemyAI : MonoBehaviour, ISaveable
 
     IEnumerator Telefragged() {
         AudioManager.Instance.PlaySound2D("Buzz");
-        GetComponent<EnemyAI>().TakeDamage(1000);
+        TakeDamage(1000);
         yield return null;
     }
 
@@ -155,10 +155,10 @@ public class EnemyAI : MonoBehaviour, ISaveable
             newEnemyPos = transform.position + transform.forward * moveStep;
         }
         else if(canMoveLeft && canMoveRight) {
-            Vector3 leftPos = transform.position + transform.right * moveStep;
-            Vector3 rightPos = transform.position - transform.right * moveStep;
+            Vector3 rightPos = transform.position + transform.right * moveStep;
+            Vector3 leftPos = transform.position - transform.right * moveStep;
 
-            if(Vector3.Distance(leftPos, hero.position) > Vector3.Distance(rightPos, hero.position)) {
+            if(Vector3.Distance(rightPos, hero.position) > Vector3.Distance(leftPos, hero.position)) {
                 newEnemyPos = transform.position - transform.right * moveStep;
             }
             else {
@@ -449,14 +449,14 @@ public class EnemyAI : MonoBehaviour, ISaveable
         var loadedData = (EnemyData)state;
         transform.position = loadedData.position.ToVector3();
         currentHealth = loadedData.currentHealth;
-        StartCoroutine(EnemyHealthBar(maxHealth-currentHealth));
+        StartCoroutine(ReapplySavedDamage(maxHealth-currentHealth));
         enemyDead = loadedData.enemyDead;
         if(enemyDead) {
             transform.position = blackHole;
         }
     }
 
-    IEnumerator EnemyHealthBar(int Damage) {
+    IEnumerator ReapplySavedDamage(int Damage) {
         yield return new WaitForSeconds(0.3f);
         currentHealth -= Damage;
         yield return null;

@@ -1,5 +1,5 @@
 /*
- * Shows or hides the bar each frame following the parent EnemyAI's enemyHealthBar flag, and writes
+ * Shows or hides the bar each frame following the parent EnemyAI's showHealthBar flag, and writes
  * current over max health into the shader's _Fill value through a property block, leaving the
  * shared material unchanged.
  */
@@ -21,7 +21,7 @@ public class EnemyHealthBar : MonoBehaviour
 
     private void Update()
     {
-		if (enemyAI.enemyHealthBar)
+		if (enemyAI.showHealthBar)
         {
 			meshRenderer.enabled = true;
 			UpdateHealthBar();
