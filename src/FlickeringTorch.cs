@@ -11,7 +11,7 @@ public class FlickeringTorch : MonoBehaviour
     public float minIntensity = 2f;
     public float maxIntensity = 4f;
 
-    private float random;
+    private float noiseOffset;
     Light lt;
     Camera cam;
 
@@ -21,7 +21,7 @@ public class FlickeringTorch : MonoBehaviour
 
         lt = GetComponent<Light>();
         // Each torch samples its own random row of noise, so torches don't flicker in step.
-        random = Random.Range(0.0f, 65535.0f);
+        noiseOffset = Random.Range(0.0f, 65535.0f);
         cam = Camera.main;
     }
 
@@ -36,7 +36,7 @@ public class FlickeringTorch : MonoBehaviour
 
     void FixedUpdate()
     {
-        float noise = Mathf.PerlinNoise(random, rate * Time.time);
+        float noise = Mathf.PerlinNoise(noiseOffset, rate * Time.time);
         lt.intensity = Mathf.Lerp(minIntensity, maxIntensity, noise);
     }
 }

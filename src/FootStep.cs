@@ -16,10 +16,10 @@ public class FootStep : MonoBehaviour, ISaveable
     {
         // The countdown copies TimeToLive here, so a restored value only sets the lifetime if
         // LoadState runs before Start.
-        StartCoroutine(magicFootPrints(TimeToLive));
+        StartCoroutine(CountDownLifetime(TimeToLive));
     }
 
-    IEnumerator magicFootPrints(float timer)
+    IEnumerator CountDownLifetime(float timer)
     {
         // The loop also runs at zero, so 60 gives 61 one-second waits before Destroy.
         while (timer >= 0)

@@ -20,7 +20,7 @@ public class HeroAreaSpell : CollidableHeroAndEnemy
     public float castDistance = 4f;
 
     public bool SlowSpell;
-    List<Collider> x = new List<Collider>();
+    List<Collider> slowedEnemies = new List<Collider>();
 
     public bool fire;
     public bool poison;
@@ -70,7 +70,7 @@ public class HeroAreaSpell : CollidableHeroAndEnemy
 
         yield return new WaitForSeconds(TimeToLive);
         if(SlowSpell) {
-            foreach(Collider slowed in x) {
+            foreach(Collider slowed in slowedEnemies) {
                 if(slowed) {
                     slowed.GetComponent<EnemyAI>().Freeze = false;
                 }
@@ -96,7 +96,7 @@ public class HeroAreaSpell : CollidableHeroAndEnemy
         if(SlowSpell) {
             if(t) {
                 t.GetComponent<EnemyAI>().Freeze = true;
-                x.Add(t);
+                slowedEnemies.Add(t);
             }
         }
         else {

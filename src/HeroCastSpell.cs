@@ -76,10 +76,10 @@ public class HeroCastSpell : MonoBehaviour,ISaveable
         Instance = this;
     }
 
-    public void ChangeActionSprite(int Sprite)
+    public void ChangeActionSprite(int spell)
     {
-        image.sprite = SpellSprite[Sprite];
-        Spell = Sprite;
+        image.sprite = SpellSprite[spell];
+        Spell = spell;
     }
 
     public void CastSpell()
