@@ -25,8 +25,8 @@ public class HeroMagicSlot : MonoBehaviour
 
             if(!isCoolDown && Input.GetMouseButton(0) && !GameManager.Instance.freezePlayerInput) {
                 if(MagicSlot.currentItem.Projectile.GetComponent<HeroProjectile>()) {
-                    if(HealthSystem.Instance.manaPoint >= MagicSlot.currentItem.GetComponent<InventoryItem>().manaCost - 0.5f) {
-                        GameManager.Instance.coolDownTimerMagicSlot = MagicSlot.currentItem.GetComponent<InventoryItem>().coolDownTimer;
+                    if(HealthSystem.Instance.manaPoint >= MagicSlot.currentItem.manaCost - 0.5f) {
+                        GameManager.Instance.coolDownTimerMagicSlot = MagicSlot.currentItem.coolDownTimer;
                         StartCoroutine(HeroMagicAttack(MagicSlot));
                         StartCoroutine(ImageCoolDown());
                     }
@@ -38,8 +38,8 @@ public class HeroMagicSlot : MonoBehaviour
                 if(MagicSlot.currentItem.Projectile.GetComponent<HeroAreaSpell>()) {
                     
                     // Cast area spell
-                    if(HealthSystem.Instance.manaPoint >= MagicSlot.currentItem.GetComponent<InventoryItem>().manaCost - 0.5f) {
-                        GameManager.Instance.coolDownTimerMagicSlot = MagicSlot.currentItem.GetComponent<InventoryItem>().coolDownTimer;
+                    if(HealthSystem.Instance.manaPoint >= MagicSlot.currentItem.manaCost - 0.5f) {
+                        GameManager.Instance.coolDownTimerMagicSlot = MagicSlot.currentItem.coolDownTimer;
                         StartCoroutine(HeroMagicAttack(MagicSlot));
                         StartCoroutine(ImageCoolDown());
                     }
@@ -65,10 +65,10 @@ public class HeroMagicSlot : MonoBehaviour
         if(MagicSlot.currentItem.Projectile) {
 
             if(!MagicSlot.currentItem.areaSpell) {
-                GameObject MagicSpell = Instantiate(MagicSlot.currentItem.Projectile, projectilePoint.position, projectilePoint.rotation);
+                Instantiate(MagicSlot.currentItem.Projectile, projectilePoint.position, projectilePoint.rotation);
             }
             else {
-                GameObject MagicSpell = Instantiate(MagicSlot.currentItem.Projectile, areaSpellPoint.position, areaSpellPoint.rotation);
+                Instantiate(MagicSlot.currentItem.Projectile, areaSpellPoint.position, areaSpellPoint.rotation);
             }
             
         }
@@ -84,8 +84,8 @@ public class HeroMagicSlot : MonoBehaviour
         
         isCoolDown = true;
         while(imageCoolDown.fillAmount < 1) {
-            var lerpTimer = (Time.time - lerpStartTime) / GameManager.Instance.coolDownTimerMagicSlot;
-            imageCoolDown.fillAmount = Mathf.Lerp(0, 1, lerpTimer);
+            var percentageComplete = (Time.time - lerpStartTime) / GameManager.Instance.coolDownTimerMagicSlot;
+            imageCoolDown.fillAmount = Mathf.Lerp(0, 1, percentageComplete);
             yield return null;
         }
         imageCoolDown.fillAmount = 0;

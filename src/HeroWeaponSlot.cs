@@ -91,13 +91,13 @@ public class HeroWeaponSlot : MonoBehaviour
              if (WeaponSlot.currentItem.Projectile.GetComponent<HeroProjectile>().manaCost <= 0)
              {
                     Instantiate(WeaponSlot.currentItem.Projectile, projectilePoint.position, projectilePoint.rotation);
-                    GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.GetComponent<InventoryItem>().coolDownTimer * HeroCastSpell.Instance.RageValue;
+                    GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.coolDownTimer * HeroCastSpell.Instance.RageValue;
                     StartCoroutine(ImageCoolDown());
              }
-             else if (HealthSystem.Instance.manaPoint >= WeaponSlot.currentItem.GetComponent<InventoryItem>().manaCost -0.5f)
+             else if (HealthSystem.Instance.manaPoint >= WeaponSlot.currentItem.manaCost -0.5f)
              {
                     Instantiate(WeaponSlot.currentItem.Projectile, projectilePoint.position, projectilePoint.rotation);
-                    GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.GetComponent<InventoryItem>().coolDownTimer * HeroCastSpell.Instance.RageValue;
+                    GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.coolDownTimer * HeroCastSpell.Instance.RageValue;
                     StartCoroutine(ImageCoolDown());
              }
              else
@@ -106,14 +106,14 @@ public class HeroWeaponSlot : MonoBehaviour
                     HeroText.Instance.hero("You need more Mana", 0.5f);
 
                     // A failed cast still starts the cooldown, so the player can't retry at once.
-                    GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.GetComponent<InventoryItem>().coolDownTimer * HeroCastSpell.Instance.RageValue;
+                    GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.coolDownTimer * HeroCastSpell.Instance.RageValue;
                     StartCoroutine(ImageCoolDown());
              }
             }
         }
         else if (WeaponSlot.isFull == true && !WeaponSlot.currentItem.Projectile)
         {
-            GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.GetComponent<InventoryItem>().coolDownTimer * HeroCastSpell.Instance.RageValue;
+            GameManager.Instance.coolDownTimerWeaponSlot = WeaponSlot.currentItem.coolDownTimer * HeroCastSpell.Instance.RageValue;
             StartCoroutine(ImageCoolDown());
         }
         else
